@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class FlickerLight : MonoBehaviour
+{
+    public Color[] cols;
+
+    Vector3 pos;
+
+
+    // Use this for initialization
+    void Start()
+    {
+        pos = transform.localPosition;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Offsets are rebuilt from the start position each frame, so the light jitters but never
+        // drifts.
+        Vector3 posa = new Vector3(pos.x + r(), pos.y + r(), pos.z + r());
+        transform.localPosition = posa;
+    }
+
+    /// <summary>
+    /// Each call also picks a random colour, and of the three calls per frame the last one wins.
+    /// </summary>
+    float r()
+    {
+        GetComponent<Light>().color = cols[Random.Range(0, cols.Length)];
+        return Random.Range(-0.05f, 0.05f);
+    }
+
+}
