@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public static class CloneTool 
 {
 	
-	public static T Clone<T>(T original, Transform parent) where T : MonoBehaviour
+	public static T Clone<T>(this T original, Transform parent) where T : MonoBehaviour
 	{
 		// Setting the parent keeps the world pose, so the local values are copied after it. The
 		// clone then sits under the new parent as the original sat under its own.

@@ -1,0 +1,70 @@
+// The stand-in for NGUI's touch dispatch (what UICamera does on a phone) and for looking at the
+// screen: a tap on the active, on-screen object of a name sends it OnPress and OnClick, runs its
+// button's onClick list and holds the button pressed for that frame; Show lists what is on
+// screen. UI lives in pixels around the screen's centre, so a panel slid away is off screen.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace UnityStandIn
+{
+    public static class UIInput
+    {
+        static GameObject s_Pressed;
+
+
+        public static bool OnScreen(GameObject go)
+        {
+            Vector3 p = go.transform.position;
+            return System.Math.Abs(p.x) <= Screen.width / 2f && System.Math.Abs(p.y) <= Screen.height / 2f;
+        }
+
+        public static GameObject Find(string name) =>
+            Engine.SceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy && OnScreen(go));
+
+        /// <summary>Taps the object of that name during the next frame; returns what happened.</summary>
+        public static string Tap(string name)
+        {
+            GameObject go = Find(name);
+            if (go == null) return "no active object named " + name + " on screen";
+            UIButton button = go.GetComponent<UIButton>();
+            if (button != null && !button.isEnabled) return name + " is disabled";
+            s_Pressed = go;
+            Engine.Frame();
+            return null;
+        }
+
+        internal static void Dispatch()
+        {
+            GameObject go = s_Pressed;
+            if (go == null) return;
+            foreach (UIButton b in go.GetComponents<UIButton>()) b.isPressed = true;
+            Messages.Deliver(go, "OnPress", true, true);
+            if (go) Messages.Deliver(go, "OnClick", null, false);
+        }
+
+        internal static void Release()
+        {
+            if (s_Pressed != null)
+                foreach (UIButton b in s_Pressed.GetComponents<UIButton>()) b.isPressed = false;
+            s_Pressed = null;
+        }
+
+        /// <summary>The scene, then the labels, 3D texts and buttons on screen.</summary>
+        public static List<string> Show()
+        {
+            List<string> lines = new List<string> { "scene " + Application.loadedLevel + " " + Application.loadedLevelName };
+            foreach (GameObject go in Engine.SceneObjects())
+            {
+                if (!go.activeInHierarchy || !OnScreen(go)) continue;
+                UILabel label = go.GetComponent<UILabel>();
+                if (label != null && label.enabled && label.text.Length > 0) lines.Add("  label  " + go.name + ": " + label.text.Replace("\n", " / "));
+                TextMesh text = go.GetComponent<TextMesh>();
+                if (text != null) lines.Add("  text   " + go.name + ": " + text.text);
+                UIButton button = go.GetComponent<UIButton>();
+                if (button != null) lines.Add("  button " + go.name + (button.isEnabled ? "" : " (disabled)"));
+            }
+            return lines;
+        }
+    }
+}
