@@ -38,6 +38,14 @@ public static class Game
         Engine.RunSeconds(1f);
     }
 
+    /// <summary>A fresh start, normal play chosen, at the main menu.</summary>
+    public static void ToMenu()
+    {
+        Fresh();
+        Boot();
+        Run("tap NormalButton", "wait 1");
+    }
+
     public static void Run(params string[] commands)
     {
         foreach (string c in commands) Commands.Run(c);
@@ -50,6 +58,10 @@ public static class Game
     public static GameObject Named(string name) => Engine.SceneObjects().FirstOrDefault(go => go.name == name);
 
     public static bool Printed(string text) => Engine.Printed.Any(l => l.Contains(text));
+
+    public static int Count(string text) => Engine.Printed.Count(l => l.Contains(text));
+
+    public static bool Enabled(string button) => Named(button).GetComponent<UIButton>().isEnabled;
 
     public static void NoErrors() => Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors.Select(e => e.ToString())));
 }

@@ -50,7 +50,7 @@ namespace UnityStandIn
             s_Pressed = null;
         }
 
-        /// <summary>The scene, then the labels, 3D texts and buttons on screen.</summary>
+        /// <summary>The scene, then the labels, 3D texts, pictures and buttons on screen.</summary>
         public static List<string> Show()
         {
             List<string> lines = new List<string> { "scene " + Application.loadedLevel + " " + Application.loadedLevelName };
@@ -58,11 +58,15 @@ namespace UnityStandIn
             {
                 if (!go.activeInHierarchy || !OnScreen(go)) continue;
                 UILabel label = go.GetComponent<UILabel>();
-                if (label != null && label.enabled && label.text.Length > 0) lines.Add("  label  " + go.name + ": " + label.text.Replace("\n", " / "));
-                TextMesh text = go.GetComponent<TextMesh>();
-                if (text != null) lines.Add("  text   " + go.name + ": " + text.text);
+                bool caption = go.transform.parent != null && go.transform.parent.GetComponent<UIButton>() != null;
+                if (label != null && label.enabled && label.text.Length > 0 && !caption) lines.Add("  label  " + go.name + ": " + label.text.Replace("\n", " / "));
+                TextMesh mesh = go.GetComponent<TextMesh>();
+                if (mesh != null) lines.Add("  text   " + go.name + ": " + mesh.text);
+                UITexture picture = go.GetComponent<UITexture>();
+                if (picture != null && picture.mainTexture != null) lines.Add("  image  " + go.name + ": " + picture.mainTexture.name);
                 UIButton button = go.GetComponent<UIButton>();
-                if (button != null) lines.Add("  button " + go.name + (button.isEnabled ? "" : " (disabled)"));
+                UILabel text = button?.GetComponentInChildren<UILabel>();
+                if (button != null) lines.Add("  button " + go.name + (text != null ? " [" + text.text + "]" : "") + (button.isEnabled ? "" : " (disabled)"));
             }
             return lines;
         }
