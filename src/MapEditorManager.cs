@@ -123,7 +123,7 @@ public class MapEditorManager : Singleton<MapEditorManager>
 
         if (tile != m_SelectedTile)
         {
-            m_MapGrid.UnselectAll(tile);
+            m_MapGrid.UnselectAll();
             m_SelectedTile = tile;
         }
 

@@ -13,6 +13,22 @@ public static class Game
 {
     public static string DataPath { get; private set; }
 
+    static Shortener s_Shortener;
+
+    /// <summary>The replacement URL shortener, on a loopback port picked for this run.</summary>
+    public static Shortener UrlShortener
+    {
+        get
+        {
+            if (s_Shortener != null) return s_Shortener;
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return s_Shortener = new Shortener(port);
+        }
+    }
+
     /// <summary>A fresh player on a new, empty data folder.</summary>
     public static void Fresh()
     {
@@ -24,6 +40,7 @@ public static class Game
     public static void Restart()
     {
         Environment.SetEnvironmentVariable("BLINK_DATA_PATH", DataPath);
+        Environment.SetEnvironmentVariable("BLINK_GOOGLEAPIS", UrlShortener.BaseUrl);
         Engine.Output = TextWriter.Null;
         Engine.Reset();
         MenuButtonController.InAction = false;
@@ -46,6 +63,34 @@ public static class Game
         Run("tap NormalButton", "wait 1");
     }
 
+    /// <summary>From the menu, Create and a slot: the editor, with these coins.</summary>
+    public static void ToEditor(int coins = 0, int slot = 1, string map = null)
+    {
+        ToMenu();
+        PlayerPrefs.SetInt("Coins", coins);
+        if (map != null) PlayerPrefs.SetString("mapData_slot_" + slot, map);
+        Run("tap CreateButton", "wait 1", "tap Slot" + slot, "wait 1");
+    }
+
+    public static MapEditorManager Editor => Find<MapEditorManager>();
+
+    public static MapTile Tile(int x, int y) => Find<MapGrid>().GetTileAt(x, y);
+
+    /// <summary>A finger on the top of the tile's collider, as the editor camera sees it.</summary>
+    public static void TapTile(int x, int y)
+    {
+        MapTile tile = Tile(x, y);
+        float top = tile.transform.FindChild("ItemCollider").gameObject.activeSelf ? 1f : 0.1f;
+        Vector3 p = Camera.main.WorldToScreenPoint(tile.transform.position + new Vector3(0, top, 0));
+        Run(FormattableString.Invariant($"touch {p.x} {p.y}"), "wait 0.3");
+    }
+
+    public static int Coins => PlayerPrefs.GetInt("Coins");
+
+    public static string Info => Named("InfoText").GetComponent<UILabel>().text;
+
+    public static bool InfoShown => Named("InfoPopup").activeSelf;
+
     public static void Run(params string[] commands)
     {
         foreach (string c in commands) Commands.Run(c);
@@ -61,7 +106,8 @@ public static class Game
 
     public static int Count(string text) => Engine.Printed.Count(l => l.Contains(text));
 
-    public static bool Enabled(string button) => Named(button).GetComponent<UIButton>().isEnabled;
+    /// <summary>Whether the button of that name (or on-screen caption) takes taps.</summary>
+    public static bool Enabled(string button) => (UIInput.Find(button) ?? Named(button)).GetComponent<UIButton>().isEnabled;
 
     public static void NoErrors() => Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors.Select(e => e.ToString())));
 }

@@ -7,11 +7,11 @@ public static partial class SceneList
     public static void Register()
     {
         Engine.AddScene(0, "Splash", Splash);
-        Engine.AddScene(1, "CustomLevels", () => { });
+        Engine.AddScene(1, "CustomLevels", EditorScene);
         Engine.AddScene(2, "GameMap", () => { });
         Engine.AddScene(3, "LevelSelect", Menu);
         Engine.AddScene(6, "HowToPlay", HowToPlayScene);
-        Engine.AddScene(7, "CustomLevelsVR", () => { });
+        Engine.AddScene(7, "CustomLevelsVR", EditorSceneVR);
         Engine.AddScene(9, "ModeSelect", ModeSelectScene);
     }
 }

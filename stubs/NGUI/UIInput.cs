@@ -1,5 +1,5 @@
 // The stand-in for NGUI's touch dispatch (what UICamera does on a phone) and for looking at the
-// screen: a tap on the active, on-screen object of a name sends it OnPress and OnClick, runs its
+// screen: a tap on the active, on-screen object of a name (or the button of that caption) sends it OnPress and OnClick, runs its
 // button's onClick list and holds the button pressed for that frame; Show lists what is on
 // screen. UI lives in pixels around the screen's centre, so a panel slid away is off screen.
 using System.Collections.Generic;
@@ -19,8 +19,14 @@ namespace UnityStandIn
             return System.Math.Abs(p.x) <= Screen.width / 2f && System.Math.Abs(p.y) <= Screen.height / 2f;
         }
 
-        public static GameObject Find(string name) =>
-            Engine.SceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy && OnScreen(go));
+        /// <summary>The active, on-screen object of that name, else the button of that caption.</summary>
+        public static GameObject Find(string name)
+        {
+            GameObject[] shown = Engine.SceneObjects().Where(go => go.activeInHierarchy && OnScreen(go)).ToArray();
+            return shown.FirstOrDefault(go => go.name == name) ?? shown.FirstOrDefault(go => Caption(go) == name);
+        }
+
+        static string Caption(GameObject go) => go.GetComponent<UIButton>()?.GetComponentInChildren<UILabel>()?.text;
 
         /// <summary>Taps the object of that name during the next frame; returns what happened.</summary>
         public static string Tap(string name)
@@ -65,8 +71,7 @@ namespace UnityStandIn
                 UITexture picture = go.GetComponent<UITexture>();
                 if (picture != null && picture.mainTexture != null) lines.Add("  image  " + go.name + ": " + picture.mainTexture.name);
                 UIButton button = go.GetComponent<UIButton>();
-                UILabel text = button?.GetComponentInChildren<UILabel>();
-                if (button != null) lines.Add("  button " + go.name + (text != null ? " [" + text.text + "]" : "") + (button.isEnabled ? "" : " (disabled)"));
+                if (button != null) lines.Add("  button " + go.name + (Caption(go) != null ? " [" + Caption(go) + "]" : "") + (button.isEnabled ? "" : " (disabled)"));
             }
             return lines;
         }
