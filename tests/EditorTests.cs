@@ -246,8 +246,8 @@ public class EditorTests
         Assert.False(GM.CardboardMode);
         Assert.StartsWith("0,0,0|", PlayerPrefs.GetString("mapData_slot_1"));
 
-        GM.hasJustWon = true;
-        Game.Run("key E", "wait 1");
+        Game.Run("key W", "wait 3");
+        Assert.Equal(1, Application.loadedLevel);
         Assert.StartsWith("0,1,0|", PlayerPrefs.GetString("mapData_slot_1"));
 
         Game.Run("tap Button_Share", "wait 0.1", "tap Button_Yes", "wait 1");

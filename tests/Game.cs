@@ -109,5 +109,10 @@ public static class Game
     /// <summary>Whether the button of that name (or on-screen caption) takes taps.</summary>
     public static bool Enabled(string button) => (UIInput.Find(button) ?? Named(button)).GetComponent<UIButton>().isEnabled;
 
+    /// <summary>No errors but those the game's own death handlers throw when a trap keeps
+    /// touching the player in the second before death (they deactivate the AI twice).</summary>
+    public static void NoErrorsButRepeatedDeaths() =>
+        Assert.All(Engine.Errors, e => Assert.Contains("BlinkEffect.RemoveObjects", e.StackTrace));
+
     public static void NoErrors() => Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors.Select(e => e.ToString())));
 }

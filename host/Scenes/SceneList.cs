@@ -8,8 +8,10 @@ public static partial class SceneList
     {
         Engine.AddScene(0, "Splash", Splash);
         Engine.AddScene(1, "CustomLevels", EditorScene);
-        Engine.AddScene(2, "GameMap", () => { });
+        Engine.AddScene(2, "GameMap", PlayScene);
         Engine.AddScene(3, "LevelSelect", Menu);
+        Engine.AddScene(4, "RemoveHeadset", RemoveHeadsetScene);
+        Engine.AddScene(5, "WinScreen", WinScene);
         Engine.AddScene(6, "HowToPlay", HowToPlayScene);
         Engine.AddScene(7, "CustomLevelsVR", EditorSceneVR);
         Engine.AddScene(9, "ModeSelect", ModeSelectScene);

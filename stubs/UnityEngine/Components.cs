@@ -294,6 +294,8 @@ namespace UnityEngine
     {
         [SerializeField] bool m_Enabled = true;
         public bool isTrigger;
+        internal object m_Box;
+        internal int m_BoxVersion = -1;
 
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
     }

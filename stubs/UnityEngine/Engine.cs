@@ -24,6 +24,9 @@ namespace UnityStandIn
         static readonly SortedDictionary<int, Scene> s_Scenes = new SortedDictionary<int, Scene>();
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<MonoBehaviour> s_Scripts = new List<MonoBehaviour>();
+        static readonly Dictionary<Type, List<Component>> s_ByType = new Dictionary<Type, List<Component>>();
+        static readonly Dictionary<Type, List<Component>[]> s_Matching = new Dictionary<Type, List<Component>[]>();
+        static int s_Seq;
         static readonly List<Object> s_DestroyQueue = new List<Object>();
         static int s_Order;
         static bool s_Loading;
@@ -67,7 +70,8 @@ namespace UnityStandIn
         {
             if (e is System.Reflection.TargetInvocationException t && t.InnerException != null) e = t.InnerException;
             Errors.Add(e);
-            Print("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+            string where = e.StackTrace?.Split('\n')[0].Trim() ?? string.Empty;
+            Print("Exception: " + e.GetType().Name + ": " + e.Message + " " + where);
         }
 
         /// <summary>Destroys everything and clears the engine's state: a fresh player.</summary>
@@ -77,7 +81,10 @@ namespace UnityStandIn
                 if (!go.m_Destroyed && go.transform.parent == null) DestroyNow(go);
             s_Objects.Clear();
             s_Scripts.Clear();
+            s_ByType.Clear();
+            s_Matching.Clear();
             s_DestroyQueue.Clear();
+            s_PendingStart.Clear();
             s_PendingLoad = null;
             s_FocusCycle = 0;
             s_Scenes.Clear();
@@ -121,12 +128,12 @@ namespace UnityStandIn
             Physics.Step();
             RunStarts();
             foreach (MonoBehaviour mb in s_Scripts.ToArray())
-                if (mb.m_Started && mb.m_EnabledActive && !mb.m_Destroyed) Messages.Call(mb, "Update", null, false);
+                if (mb.m_Started && mb.m_EnabledActive && !mb.m_Destroyed) Messages.Update(mb);
             Scheduler.RunInvokes();
             Scheduler.RunCoroutines();
             LeanTween.Tick();
             foreach (MonoBehaviour mb in s_Scripts.ToArray())
-                if (mb.m_Started && mb.m_EnabledActive && !mb.m_Destroyed) Messages.Call(mb, "LateUpdate", null, false);
+                if (mb.m_Started && mb.m_EnabledActive && !mb.m_Destroyed) Messages.LateUpdate(mb);
             UIInput.Release();
             FlushDestroyQueue();
             if (s_PendingLoad.HasValue)
@@ -138,11 +145,14 @@ namespace UnityStandIn
             Input.EndFrame();
         }
 
+        static readonly List<MonoBehaviour> s_PendingStart = new List<MonoBehaviour>();
+
         static void RunStarts()
         {
             for (int pass = 0; pass < 10; pass++)
             {
-                List<MonoBehaviour> pending = s_Scripts.Where(mb => !mb.m_Started && mb.m_EnabledActive && !mb.m_Destroyed).ToList();
+                List<MonoBehaviour> pending = s_PendingStart.Where(mb => !mb.m_Started && mb.m_EnabledActive && !mb.m_Destroyed).ToList();
+                s_PendingStart.Clear();
                 if (pending.Count == 0) return;
                 foreach (MonoBehaviour mb in pending)
                 {
@@ -203,15 +213,18 @@ namespace UnityStandIn
 
         public static IEnumerable<GameObject> SceneObjects() => s_Objects.Where(go => !go.m_Destroyed).ToArray();
 
-        internal static IEnumerable<Object> FindAll(Type type)
+        /// <summary>The components of a type on active objects, in the order they were made.</summary>
+        internal static IEnumerable<Object> FindAll(Type type, bool ordered = true)
         {
-            foreach (GameObject go in s_Objects.ToArray())
+            if (!s_Matching.TryGetValue(type, out List<Component>[] lists))
             {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) yield return go;
-                foreach (Component c in go.m_Components.ToArray())
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
+                lists = s_ByType.Where(pair => type.IsAssignableFrom(pair.Key)).Select(pair => pair.Value).ToArray();
+                s_Matching[type] = lists;
             }
+            IEnumerable<Component> all = lists.Length == 1 ? lists[0].ToArray()
+                : ordered ? lists.SelectMany(l => l).OrderBy(c => c.m_Seq).ToArray() : lists.SelectMany(l => l).ToArray();
+            foreach (Component c in all)
+                if (!c.m_Destroyed && c.m_GameObject.activeInHierarchy) yield return c;
         }
 
         /// <summary>Takes a hierarchy built for a scene out of it: a prefab asset that only
@@ -224,6 +237,7 @@ namespace UnityStandIn
                 c.m_GameObject.m_IsAsset = true;
                 s_Objects.Remove(c.m_GameObject);
                 if (c is MonoBehaviour mb) s_Scripts.Remove(mb);
+                if (s_ByType.TryGetValue(c.GetType(), out List<Component> list)) list.Remove(c);
             }
             return root;
         }
@@ -236,7 +250,15 @@ namespace UnityStandIn
 
         internal static void ComponentRegistered(Component c)
         {
-            if (c is MonoBehaviour mb && !c.m_GameObject.m_IsAsset) s_Scripts.Add(mb);
+            if (c.m_GameObject.m_IsAsset || c is Transform) return;
+            c.m_Seq = s_Seq++;
+            if (!s_ByType.TryGetValue(c.GetType(), out List<Component> list))
+            {
+                s_ByType[c.GetType()] = list = new List<Component>();
+                s_Matching.Clear();
+            }
+            list.Add(c);
+            if (c is MonoBehaviour mb) s_Scripts.Add(mb);
         }
 
         // ---- activation ----
@@ -251,6 +273,7 @@ namespace UnityStandIn
             if (mb.m_Enabled && !mb.m_EnabledActive && !mb.m_Destroyed && mb.gameObject.activeInHierarchy)
             {
                 mb.m_EnabledActive = true;
+                if (!mb.m_Started) s_PendingStart.Add(mb);
                 Messages.Call(mb, "OnEnable", null, false);
             }
         }
@@ -367,6 +390,7 @@ namespace UnityStandIn
             s_Compact = false;
             s_Objects.RemoveAll(go => go.m_Destroyed);
             s_Scripts.RemoveAll(mb => mb.m_Destroyed);
+            foreach (List<Component> list in s_ByType.Values) list.RemoveAll(c => c.m_Destroyed);
         }
     }
 }

@@ -88,18 +88,18 @@ namespace UnityStandIn
             if (phase == TouchPhase.Ended) Input.s_Touches.Clear();
         }
 
-        /// <summary>A short tap: finger down one frame, up the next.</summary>
+        /// <summary>A short tap: finger down one frame, up the next, off the screen the frame after.</summary>
         public static void Tap(Vector2 position)
         {
             TouchFrame(TouchPhase.Began, position);
             TouchFrame(TouchPhase.Ended, position);
+            Engine.Frame();
         }
 
         /// <summary>Two short taps 0.05 s apart.</summary>
         public static void DoubleTap(Vector2 position)
         {
             Tap(position);
-            Engine.Frame();
             Tap(position);
         }
 
@@ -113,6 +113,7 @@ namespace UnityStandIn
             for (int i = 1; i <= steps; i++)
                 TouchFrame(TouchPhase.Moved, new Vector2(start.x + dx * i / steps, start.y + dy * i / steps));
             TouchFrame(TouchPhase.Ended, new Vector2(start.x + dx, start.y + dy));
+            Engine.Frame();
         }
     }
 }

@@ -158,6 +158,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject m_GameObject;
+        internal int m_Seq;
 
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject?.m_Transform;

@@ -64,27 +64,40 @@ namespace UnityEngine
 
         internal static IEnumerable<Collider> Colliders()
         {
-            foreach (Object o in Engine.FindAll(typeof(Collider)))
+            foreach (Object o in Engine.FindAll(typeof(Collider), false))
                 if (o is Collider c && c.enabled) yield return c;
         }
 
-        static bool IsBody(Collider c) =>
-            c is CharacterController || c.GetComponentInParent<Rigidbody>() != null;
+        /// <summary>The colliders that move: character controllers, and those of rigidbodies
+        /// (on the body's object or under it).</summary>
+        static HashSet<Collider> Bodies()
+        {
+            HashSet<Collider> bodies = new HashSet<Collider>();
+            foreach (Object o in Engine.FindAll(typeof(CharacterController), false)) bodies.Add((Collider)o);
+            foreach (Object o in Engine.FindAll(typeof(Rigidbody), false))
+                foreach (Collider c in ((Rigidbody)o).GetComponentsInChildren<Collider>()) bodies.Add(c);
+            return bodies;
+        }
+
+        /// <summary>Whether a collider overlaps an upright box (for the pathfinder's scan).</summary>
+        internal static bool Overlaps(Collider c, Vector3 center, Vector3 halfExtents) => Box.Of(c).Overlaps(Box.Axes(center, halfExtents));
 
         internal static void Step()
         {
             List<Collider> all = new List<Collider>(Colliders());
-            List<Collider> bodies = all.FindAll(IsBody);
+            Box[] boxes = all.ConvertAll(Box.Of).ToArray();
+            HashSet<Collider> bodies = Bodies();
+            bool[] body = all.ConvertAll(bodies.Contains).ToArray();
             Dictionary<(Collider, Collider), bool> now = new Dictionary<(Collider, Collider), bool>();
-            foreach (Collider a in bodies)
+            for (int i = 0; i < all.Count; i++)
             {
-                Box boxA = Box.Of(a);
-                foreach (Collider b in all)
+                if (!body[i]) continue;
+                Collider a = all[i];
+                for (int j = 0; j < all.Count; j++)
                 {
-                    if (ReferenceEquals(a, b) || a.gameObject == b.gameObject) continue;
-                    if (IsBody(b) && now.ContainsKey((b, a))) continue;
+                    Collider b = all[j];
+                    if (i == j || (body[j] && j < i) || !boxes[i].Overlaps(boxes[j]) || a.gameObject == b.gameObject) continue;
                     if (s_IgnoredPairs.Contains((a, b)) || s_IgnoredLayers.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
-                    if (!boxA.Overlaps(Box.Of(b))) continue;
                     now[(a, b)] = a.isTrigger || b.isTrigger;
                 }
             }
@@ -123,11 +136,29 @@ namespace UnityEngine
         /// <summary>A collider as a box in the world: centre, three unit axes, half extents.</summary>
         struct Box
         {
-            Vector3 m_Center;
-            Vector3[] m_Axes;
-            Vector3 m_Half;
+            Vector3 m_Center, m_X, m_Y, m_Z, m_Half;
+            float m_Radius;
+            (Vector3, Vector3) m_Size;
 
+            public static Box Axes(Vector3 center, Vector3 half) =>
+                new Box { m_Center = center, m_X = Vector3.right, m_Y = Vector3.up, m_Z = Vector3.forward, m_Half = half, m_Radius = half.magnitude };
+
+            /// <summary>The collider's box, kept until its transform (or a parent) changes.</summary>
             public static Box Of(Collider c)
+            {
+                Transform t = c.transform;
+                t.Refresh();
+                if (c.m_BoxVersion == t.m_Version && c.m_Box is Box cached && cached.m_Size == Size(c)) return cached;
+                Box box = Make(c);
+                c.m_Box = box;
+                c.m_BoxVersion = t.m_Version;
+                return box;
+            }
+
+            static (Vector3, Vector3) Size(Collider c) =>
+                c is CharacterController cc ? (cc.center, new Vector3(cc.radius, cc.height, 0)) : c is BoxCollider bc ? (bc.center, bc.size) : (Vector3.zero, Vector3.zero);
+
+            static Box Make(Collider c)
             {
                 Transform t = c.transform;
                 Vector3 center, size;
@@ -148,25 +179,28 @@ namespace UnityEngine
                 }
                 Vector3 s = t.lossyScale;
                 Quaternion r = t.rotation;
+                Vector3 half = new Vector3(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2, Math.Abs(size.z * s.z) / 2);
                 return new Box
                 {
+                    m_Size = Size(c),
                     m_Center = t.TransformPoint(center),
-                    m_Axes = new[] { r * Vector3.right, r * Vector3.up, r * Vector3.forward },
-                    m_Half = new Vector3(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2, Math.Abs(size.z * s.z) / 2),
+                    m_X = r * Vector3.right, m_Y = r * Vector3.up, m_Z = r * Vector3.forward,
+                    m_Half = half, m_Radius = half.magnitude,
                 };
             }
 
+            Vector3 Axis(int i) => i == 0 ? m_X : (i == 1 ? m_Y : m_Z);
             float Half(int i) => i == 0 ? m_Half.x : (i == 1 ? m_Half.y : m_Half.z);
 
-            /// <summary>Slab test in the box's own axes; t is the distance to the entry point,
-            /// or 0 when the ray starts inside.</summary>
+            /// <summary>Slab test in the box's own axes; t is the distance to the entry point. A
+            /// ray that starts inside the box doesn't hit it (as in Unity).</summary>
             public bool Intersect(Vector3 origin, Vector3 dir, out float t)
             {
                 float tMin = 0f, tMax = float.PositiveInfinity;
                 Vector3 d = origin - m_Center;
                 for (int i = 0; i < 3; i++)
                 {
-                    float o = Vector3.Dot(d, m_Axes[i]), v = Vector3.Dot(dir, m_Axes[i]), h = Half(i);
+                    float o = Vector3.Dot(d, Axis(i)), v = Vector3.Dot(dir, Axis(i)), h = Half(i);
                     if (Math.Abs(v) < 1e-8f)
                     {
                         if (o < -h || o > h) { t = 0; return false; }
@@ -179,27 +213,25 @@ namespace UnityEngine
                     if (tMin > tMax) { t = 0; return false; }
                 }
                 t = tMin;
-                return true;
+                return tMin > 0f;
             }
 
-            float Radius(Vector3 axis) =>
-                m_Half.x * Math.Abs(Vector3.Dot(m_Axes[0], axis)) + m_Half.y * Math.Abs(Vector3.Dot(m_Axes[1], axis)) + m_Half.z * Math.Abs(Vector3.Dot(m_Axes[2], axis));
+            float Extent(Vector3 axis) =>
+                m_Half.x * Math.Abs(Vector3.Dot(m_X, axis)) + m_Half.y * Math.Abs(Vector3.Dot(m_Y, axis)) + m_Half.z * Math.Abs(Vector3.Dot(m_Z, axis));
+
+            bool Separates(Vector3 axis, Vector3 d, Box other) =>
+                axis.sqrMagnitude > 1e-6f && Math.Abs(Vector3.Dot(d, axis)) >= Extent(axis) + other.Extent(axis);
 
             /// <summary>Separating axis test over the 15 axes of two boxes.</summary>
             public bool Overlaps(Box other)
             {
                 Vector3 d = other.m_Center - m_Center;
-                if (d.magnitude > m_Half.magnitude + other.m_Half.magnitude) return false;
-                List<Vector3> axes = new List<Vector3>(m_Axes);
-                axes.AddRange(other.m_Axes);
-                foreach (Vector3 a in m_Axes)
-                    foreach (Vector3 b in other.m_Axes)
-                    {
-                        Vector3 c = Vector3.Cross(a, b);
-                        if (c.sqrMagnitude > 1e-6f) axes.Add(c.normalized);
-                    }
-                foreach (Vector3 axis in axes)
-                    if (Math.Abs(Vector3.Dot(d, axis)) >= Radius(axis) + other.Radius(axis)) return false;
+                if (d.magnitude > m_Radius + other.m_Radius) return false;
+                for (int i = 0; i < 3; i++)
+                    if (Separates(Axis(i), d, other) || Separates(other.Axis(i), d, other)) return false;
+                for (int i = 0; i < 3; i++)
+                    for (int j = 0; j < 3; j++)
+                        if (Separates(Vector3.Cross(Axis(i), other.Axis(j)).normalized, d, other)) return false;
                 return true;
             }
         }

@@ -139,6 +139,36 @@ namespace UnityStandIn
 
         internal static bool Has(MonoBehaviour target, string name) => Find(target.GetType(), name).Length > 0;
 
+        static readonly Dictionary<Type, (Action<MonoBehaviour> update, Action<MonoBehaviour> lateUpdate)> s_Frame =
+            new Dictionary<Type, (Action<MonoBehaviour>, Action<MonoBehaviour>)>();
+
+        static Action<MonoBehaviour> Compile(Type type, string name)
+        {
+            MethodInfo m = Array.Find(Find(type, name), x => x.GetParameters().Length == 0);
+            if (m == null) return null;
+            System.Linq.Expressions.ParameterExpression p = System.Linq.Expressions.Expression.Parameter(typeof(MonoBehaviour));
+            return System.Linq.Expressions.Expression.Lambda<Action<MonoBehaviour>>(
+                System.Linq.Expressions.Expression.Call(System.Linq.Expressions.Expression.Convert(p, type), m), p).Compile();
+        }
+
+        static (Action<MonoBehaviour> update, Action<MonoBehaviour> lateUpdate) Frame(MonoBehaviour target)
+        {
+            Type type = target.GetType();
+            if (!s_Frame.TryGetValue(type, out var calls)) s_Frame[type] = calls = (Compile(type, "Update"), Compile(type, "LateUpdate"));
+            return calls;
+        }
+
+        static void Run(Action<MonoBehaviour> call, MonoBehaviour target)
+        {
+            if (call == null) return;
+            try { call(target); }
+            catch (Exception e) { Engine.Report(e); }
+        }
+
+        /// <summary>Update and LateUpdate, compiled once a type: they run every frame.</summary>
+        internal static void Update(MonoBehaviour target) => Run(Frame(target).update, target);
+        internal static void LateUpdate(MonoBehaviour target) => Run(Frame(target).lateUpdate, target);
+
         internal static bool Deliver(GameObject go, string name, object value, bool hasValue)
         {
             bool any = false;

@@ -15,28 +15,62 @@ namespace UnityEngine
         [SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
         [SerializeField] Vector3 m_LocalScale = Vector3.one;
 
+        // The world pose, kept until this or a parent changes (a dirty transform's children are
+        // dirty too).
+        bool m_Dirty = true;
+        internal int m_Version;
+        Vector3 m_WorldPosition, m_WorldScale;
+        Quaternion m_WorldRotation;
+
         internal Transform() { }
 
-        public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
-        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
-        public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
+        void Changed()
+        {
+            if (m_Dirty) return;
+            m_Dirty = true;
+            foreach (Transform child in m_Children) child.Changed();
+        }
+
+        internal void Refresh()
+        {
+            if (!m_Dirty) return;
+            m_Version++;
+            if (m_Parent == null)
+            {
+                m_WorldPosition = m_LocalPosition;
+                m_WorldRotation = m_LocalRotation;
+                m_WorldScale = m_LocalScale;
+            }
+            else
+            {
+                m_Parent.Refresh();
+                m_WorldPosition = m_Parent.TransformPoint(m_LocalPosition);
+                m_WorldRotation = m_Parent.m_WorldRotation * m_LocalRotation;
+                m_WorldScale = Vector3.Scale(m_Parent.m_WorldScale, m_LocalScale);
+            }
+            m_Dirty = false;
+        }
+
+        public Vector3 localPosition { get => m_LocalPosition; set { m_LocalPosition = value; Changed(); } }
+        public Quaternion localRotation { get => m_LocalRotation; set { m_LocalRotation = value; Changed(); } }
+        public Vector3 localScale { get => m_LocalScale; set { m_LocalScale = value; Changed(); } }
 
         public Vector3 localEulerAngles
         {
             get => m_LocalRotation.eulerAngles;
-            set => m_LocalRotation = Quaternion.Euler(value);
+            set => localRotation = Quaternion.Euler(value);
         }
 
         public Vector3 position
         {
-            get => m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition);
-            set => m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value);
+            get { Refresh(); return m_WorldPosition; }
+            set => localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value);
         }
 
         public Quaternion rotation
         {
-            get => m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;
-            set => m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
+            get { Refresh(); return m_WorldRotation; }
+            set => localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
         }
 
         public Vector3 eulerAngles
@@ -45,23 +79,25 @@ namespace UnityEngine
             set => rotation = Quaternion.Euler(value);
         }
 
-        public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
+        public Vector3 lossyScale { get { Refresh(); return m_WorldScale; } }
 
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
+        /// <summary>Local to world, through the cached world pose (scales compose per axis, as
+        /// long as no non-uniform scale sits above a rotation).</summary>
         public Vector3 TransformPoint(Vector3 p)
         {
-            Vector3 inParent = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
-            return m_Parent == null ? inParent : m_Parent.TransformPoint(inParent);
+            Refresh();
+            return m_WorldPosition + m_WorldRotation * Vector3.Scale(m_WorldScale, p);
         }
 
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            Vector3 inParent = m_Parent == null ? p : m_Parent.InverseTransformPoint(p);
-            Vector3 v = Quaternion.Inverse(m_LocalRotation) * (inParent - m_LocalPosition);
-            return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
+            Refresh();
+            Vector3 v = Quaternion.Inverse(m_WorldRotation) * (p - m_WorldPosition);
+            return new Vector3(Div(v.x, m_WorldScale.x), Div(v.y, m_WorldScale.y), Div(v.z, m_WorldScale.z));
         }
 
         internal Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
@@ -99,6 +135,8 @@ namespace UnityEngine
             m_Parent?.m_Children.Remove(this);
             m_Parent = newParent;
             m_Parent?.m_Children.Add(this);
+            m_Dirty = false;
+            Changed();
 
             if (worldPositionStays)
             {
@@ -107,11 +145,11 @@ namespace UnityEngine
                 if (m_Parent != null)
                 {
                     Vector3 ps = m_Parent.lossyScale;
-                    m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+                    localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
                 }
                 else
                 {
-                    m_LocalScale = scale;
+                    localScale = scale;
                 }
             }
             Engine.ActivationChanged(m_GameObject, wasActive);
@@ -119,7 +157,7 @@ namespace UnityEngine
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            m_LocalRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
+            localRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
         }
 
         public void Translate(Vector3 translation)
