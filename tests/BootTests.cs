@@ -17,6 +17,7 @@ public class BootTests
         Assert.Equal("MainMenuRoot", MainMenuController.ActiveMenu.name);
         Assert.Equal(0f, MainMenuController.ActiveMenu.transform.localPosition.x, 3);
         Assert.True(Game.Printed("Bugsnag: InvalidOperationException: Non-fatal"));
+        Assert.True(Game.Printed("Analytics: Scene9"));
         Game.NoErrors();
     }
 

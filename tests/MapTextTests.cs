@@ -91,7 +91,6 @@ public class MapTextTests
     {
         Game.Fresh();
         Game.Boot();
-        new GameObject("Share").AddComponent<ShareScoreController>();
 
         Game.Run("key Space");
 

@@ -124,7 +124,6 @@ public static partial class SceneList
         ShopManager shop = Make<ShopManager>("ShopManager");
         shop.StoreData = new TextAsset(new StreamReader(typeof(ShopManager).Assembly.GetManifestResourceStream("StoreData.txt")).ReadToEnd());
         Make<AdManager>("AdManager");
-        Add<URLShortner>(Make<ShareScoreController>("ShareScoreController").gameObject);
         EditorUI(shop);
     }
 

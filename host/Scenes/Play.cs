@@ -94,7 +94,6 @@ public static partial class SceneList
         sounds.Ambience = Make<AudioSource>("AmbienceSource", sounds.transform);
         sounds.Breath = Make<AudioSource>("BreathSource", sounds.transform);
         Make<Ambience>("Ambience");
-        Add<URLShortner>(Make<ShareScoreController>("ShareScoreController").gameObject);
 
         PlayUI(p.transform);
     }

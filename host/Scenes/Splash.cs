@@ -5,7 +5,8 @@ using static Kit;
 
 public static partial class SceneList
 {
-    /// <summary>Scene 0: the objects kept across loads, and the bootstrapper that moves on.</summary>
+    /// <summary>Scene 0: the objects kept across loads (the game manager with the sounds,
+    /// materials and link sharing; the scene transitions), and the bootstrapper that moves on.</summary>
     static void Splash()
     {
         GameObject game = Obj("GameManager");
@@ -14,6 +15,9 @@ public static partial class SceneList
         foreach (FieldInfo f in typeof(SFX).GetFields())
             if (f.FieldType == typeof(AudioClip[])) f.SetValue(sfx, Clips(f.Name));
         Add<AudioSource>(game).clip = Clip("WinJingle", 2f);
+        // Kept across loads, so a shared link that arrives reaches the menu it reloads.
+        Add<ShareScoreController>(game);
+        Add<URLShortner>(game);
 
         MapMaterialsList mapMaterials = Add<MapMaterialsList>(game);
         List<MapMaterialsList.MapMaterialEntry> entries = new List<MapMaterialsList.MapMaterialEntry>();
