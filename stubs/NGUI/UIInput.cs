@@ -56,10 +56,14 @@ namespace UnityStandIn
             s_Pressed = null;
         }
 
-        /// <summary>The scene, then the labels, 3D texts, pictures and buttons on screen.</summary>
+        /// <summary>The scene, the main camera's place and heading, then the labels, 3D texts,
+        /// pictures and buttons on screen.</summary>
         public static List<string> Show()
         {
             List<string> lines = new List<string> { "scene " + Application.loadedLevel + " " + Application.loadedLevelName };
+            Camera eye = Camera.main;
+            if (eye != null)
+                lines.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "  camera {0} at {1} facing {2:F0} degrees", eye.name, eye.transform.position, eye.transform.eulerAngles.y));
             foreach (GameObject go in Engine.SceneObjects())
             {
                 if (!go.activeInHierarchy || !OnScreen(go)) continue;
