@@ -258,8 +258,10 @@ public class MapEditorManager : Singleton<MapEditorManager>
     /// </summary>
     public void LoadCurrentMap()
     {
-        ResetSelections();
+        bool wasShared = IsMapShared();
         MapSerialise.Deserialise(true);
+        EnableEditModeIfNoLongerShared(wasShared);
+        ResetSelections();
         BossAbilities = MapSerialise.GetBossProperties();
         BuildMap(MapSerialise.GetMapProperties().size, MapSerialise.GetMapItems());
     }
@@ -283,9 +285,11 @@ public class MapEditorManager : Singleton<MapEditorManager>
             Singleton<CurrencyEditorManager>.Instance.AddRemoveCoins(-(int)MapPrices.GetPriceFor(GridPriceFor(size)));
         }
 
-        ResetSelections();
+        bool wasShared = IsMapShared();
         // An empty string gives the serialiser's default map: 10x10, not completed or shared.
         MapSerialise.DeserialiseFromString(string.Empty);
+        EnableEditModeIfNoLongerShared(wasShared);
+        ResetSelections();
         MapSerialise.SetMapProperties(size);
         BossAbilities = MapSerialise.GetBossProperties();
         BuildMap(size, MoveToNewEdges(MapSerialise.GetMapItems(), MapEnums.eGridSize.TEN, size));
@@ -319,6 +323,17 @@ public class MapEditorManager : Singleton<MapEditorManager>
     #endregion
 
     #region Map building
+
+    /// <summary>
+    /// A shared map left the editor read-only; a map that isn't shared makes it editable again.
+    /// </summary>
+    private void EnableEditModeIfNoLongerShared(bool wasShared)
+    {
+        if (wasShared && !IsMapShared())
+        {
+            Singleton<UIEditorManager>.Instance.EnableEditMode();
+        }
+    }
 
     private static MapEnums.ePriceType GridPriceFor(MapEnums.eGridSize size)
     {

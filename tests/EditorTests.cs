@@ -259,6 +259,12 @@ public class EditorTests
 
         Game.Run("tap Button_Menu", "wait 0.1", "tap Button_Load", "wait 0.1", "tap 1", "wait 0.3");
         Assert.False(Game.Enabled("Button_Boss"));
+
+        PlayerPrefs.SetString("mapData_slot_2", Unshared(0));
+        Game.Run("tap Button_Menu", "wait 0.1", "tap Button_Load", "wait 0.1", "tap 2", "wait 0.3");
+        Assert.True(Game.Enabled("Button_Boss"));
+        Assert.True(Game.Enabled("SelectedItem"));
+        Assert.False(Game.Enabled("Button_Delete"));
         Game.NoErrors();
     }
 

@@ -79,7 +79,7 @@ public class ShopAndSharingTests
     }
 
     [Fact]
-    public void ASharedMapGoesOutThroughTheShortenerAndComesBackInToPlay()
+    public async System.Threading.Tasks.Task ASharedMapGoesOutThroughTheShortenerAndComesBackInToPlay()
     {
         Game.ToEditor(slot: 2, map: "0,1,0" + MainMenuContainer.ChallengeMaps[1].Substring(5));
         Game.Run("tap Button_Share", "wait 0.1", "tap Button_Yes", "wait 1");
@@ -88,7 +88,7 @@ public class ShopAndSharingTests
         Assert.Contains("android.intent.action.SEND type text/plain", intent);
         string shortLink = intent.Split(' ').Last(w => w.StartsWith(Game.UrlShortener.BaseUrl));
         Assert.Equal(1048576, new System.IO.FileInfo(System.IO.Path.Combine(Game.DataPath, "MyImage3.png")).Length);
-        HttpResponseMessage answer = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }).GetAsync(shortLink).Result;
+        HttpResponseMessage answer = await new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }).GetAsync(shortLink);
         string longLink = answer.Headers.Location.ToString();
         Assert.StartsWith("http://levels.game.example/?", longLink);
 
