@@ -130,8 +130,6 @@ public abstract class UITweener : MonoBehaviour
     float m_Factor;
     float m_Direction = 1f;
 
-    public float tweenFactor => m_Factor;
-
     public void PlayForward() => Play(1f);
     public void PlayReverse() => Play(-1f);
 

@@ -114,8 +114,6 @@ namespace UnityEngine
         public void SetFloat(string propertyName, float value) => m_Properties[propertyName] = value;
         public void SetTexture(string propertyName, Texture value) => m_Properties[propertyName] = value;
         public void SetTextureOffset(string propertyName, Vector2 value) => m_Properties[propertyName + "_ST"] = value;
-
-        public float GetFloat(string propertyName) => m_Properties.TryGetValue(propertyName, out object v) && v is float f ? f : 0f;
     }
 
     public class Renderer : Component

@@ -58,8 +58,6 @@ namespace UnityStandIn
             return -1;
         }
 
-        public static string SceneName(int index) => s_Scenes.TryGetValue(index, out Scene s) ? s.Name : "?";
-
         internal static void Print(string line)
         {
             Printed.Add(line);

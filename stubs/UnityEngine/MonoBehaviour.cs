@@ -21,8 +21,6 @@ namespace UnityEngine
 
         public void CancelInvoke() => Scheduler.CancelInvoke(this, null);
 
-        public bool IsInvoking(string methodName) => Scheduler.IsInvoking(this, methodName);
-
         public Coroutine StartCoroutine(IEnumerator routine) => Scheduler.StartCoroutine(this, routine);
 
         public Coroutine StartCoroutine(string methodName)

@@ -34,9 +34,6 @@ namespace UnityStandIn
         internal static void CancelInvoke(MonoBehaviour target, string method) =>
             s_Invokes.RemoveAll(e => e.Target == target && (method == null || e.Method == method));
 
-        internal static bool IsInvoking(MonoBehaviour target, string method) =>
-            s_Invokes.Exists(e => ReferenceEquals(e.Target, target) && e.Method == method);
-
         internal static void Forget(MonoBehaviour target)
         {
             s_Invokes.RemoveAll(e => ReferenceEquals(e.Target, target));

@@ -100,8 +100,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, m_WorldScale.x), Div(v.y, m_WorldScale.y), Div(v.z, m_WorldScale.z));
         }
 
-        internal Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
         public Transform parent
@@ -172,8 +170,6 @@ namespace UnityEngine
                 if (child.name == childName) return child;
             return null;
         }
-
-        public Transform GetChild(int index) => m_Children[index];
 
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
     }
