@@ -31,48 +31,18 @@ public static class LeanTween
 {
     static readonly List<LTDescr> s_Tweens = new List<LTDescr>();
 
-    static LTDescr Add(GameObject go, LTDescr.Kind kind, float time)
+    static LTDescr Add(GameObject go, LTDescr.Kind kind, float time, float from = 0, float to = 0, Vector3 toV = default)
     {
-        LTDescr d = new LTDescr { m_GameObject = go, m_Kind = kind, m_Time = time };
+        LTDescr d = new LTDescr { m_GameObject = go, m_Kind = kind, m_Time = time, m_From = from, m_To = to, m_ToV = toV };
         s_Tweens.Add(d);
         return d;
     }
 
-    public static LTDescr value(GameObject gameObject, float from, float to, float time)
-    {
-        LTDescr d = Add(gameObject, LTDescr.Kind.Value, time);
-        d.m_From = from;
-        d.m_To = to;
-        return d;
-    }
-
-    public static LTDescr move(GameObject gameObject, Vector3 to, float time)
-    {
-        LTDescr d = Add(gameObject, LTDescr.Kind.Move, time);
-        d.m_ToV = to;
-        return d;
-    }
-
-    public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time)
-    {
-        LTDescr d = Add(gameObject, LTDescr.Kind.MoveLocal, time);
-        d.m_ToV = to;
-        return d;
-    }
-
-    public static LTDescr moveLocalY(GameObject gameObject, float to, float time)
-    {
-        LTDescr d = Add(gameObject, LTDescr.Kind.MoveLocalY, time);
-        d.m_To = to;
-        return d;
-    }
-
-    public static LTDescr rotateLocal(GameObject gameObject, Vector3 to, float time)
-    {
-        LTDescr d = Add(gameObject, LTDescr.Kind.RotateLocal, time);
-        d.m_ToV = to;
-        return d;
-    }
+    public static LTDescr value(GameObject gameObject, float from, float to, float time) => Add(gameObject, LTDescr.Kind.Value, time, from, to);
+    public static LTDescr move(GameObject gameObject, Vector3 to, float time) => Add(gameObject, LTDescr.Kind.Move, time, toV: to);
+    public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time) => Add(gameObject, LTDescr.Kind.MoveLocal, time, toV: to);
+    public static LTDescr moveLocalY(GameObject gameObject, float to, float time) => Add(gameObject, LTDescr.Kind.MoveLocalY, time, to: to);
+    public static LTDescr rotateLocal(GameObject gameObject, Vector3 to, float time) => Add(gameObject, LTDescr.Kind.RotateLocal, time, toV: to);
 
     public static float easeInOutQuad(float start, float end, float val)
     {

@@ -117,17 +117,17 @@ namespace Pathfinding
         internal override void Scan()
         {
             UpdateSizeFromWidthDepth();
-            int ground = 1 << LayerMask.NameToLayer("NavMesh"), obstacles = 1 << LayerMask.NameToLayer("Default");
+            int ground = 1 << LayerMask.NameToLayer("NavMesh"), defaultLayer = LayerMask.NameToLayer("Default");
+            List<Collider> obstacles = new List<Collider>();
+            foreach (Collider c in Physics.Colliders())
+                if (!c.isTrigger && c.gameObject.layer == defaultLayer) obstacles.Add(c);
+            Vector3 half = new Vector3(nodeSize * 0.4f, 1f, nodeSize * 0.4f);
             for (int x = 0; x < width; x++)
                 for (int z = 0; z < depth; z++)
                 {
                     Vector3 p = NodePosition(x, z);
                     bool hasGround = Physics.Raycast(p + Vector3.up * 2f, -Vector3.up, out RaycastHit floor, 4f, ground);
-                    bool blocked = false;
-                    foreach (Collider c in Physics.Colliders())
-                        if (!c.isTrigger && (obstacles & (1 << c.gameObject.layer)) != 0 && Physics.Overlaps(c, p + Vector3.up, new Vector3(nodeSize * 0.4f, 1f, nodeSize * 0.4f)))
-                            blocked = true;
-                    m_Walkable[x * depth + z] = hasGround && !blocked;
+                    m_Walkable[x * depth + z] = hasGround && !obstacles.Exists(c => Physics.Overlaps(c, p + Vector3.up, half));
                 }
         }
 
