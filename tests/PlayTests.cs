@@ -275,6 +275,8 @@ public class PlayTests
 
         Game.Run("head 0 45", "wait 2");
         Assert.True(ui.isMenuVROpen);
+        Assert.Equal(new[] { "  gaze   VRRestart", "  gaze   VRExit", "  gaze   VRClose" },
+                     UIInput.Show().Where(l => l.StartsWith("  gaze")));
         Assert.True(GM.isPaused);
         Game.Run("head 0 0", "key O", "wait 2");
         Assert.False(ui.isMenuVROpen);
@@ -282,7 +284,7 @@ public class PlayTests
 
         Game.Run("key P", "wait 2");
         Assert.True(ui.isMenuVROpen);
-        Game.Run("head -22 0", "wait 2.5");
+        Game.Run("head 0 -22", "wait 2.5");
         Assert.Equal(2, Game.Count("== scene 2"));
         Assert.False(UIMainGameManager.Instance.isMenuVROpen);
 

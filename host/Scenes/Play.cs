@@ -55,6 +55,7 @@ public static partial class SceneList
         Cardboard cardboard = Make<Cardboard>("CardboardMain", p.transform);
         CardboardHead head = Make<CardboardHead>("Head", cardboard.transform);
         Camera vrCamera = Make<Camera>("VRCamera", head.transform);
+        vrCamera.tag = "MainCamera";
         Transform cursorVR = Obj("CursorVR", vrCamera.transform).transform;
         Set(inventory, "m_InventoryItemsContainerNormal", Obj("InventoryNormal", normalCamera.transform).transform);
         Set(inventory, "m_InventoryItemsContainerVR", Obj("InventoryVR", vrCamera.transform).transform);
@@ -95,12 +96,12 @@ public static partial class SceneList
         sounds.Breath = Make<AudioSource>("BreathSource", sounds.transform);
         Make<Ambience>("Ambience");
 
-        PlayUI(p.transform);
+        PlayUI(head.transform);
     }
 
     /// <summary>The game's NGUI: the pause button, the pause and death papers, and the Cardboard
     /// HUD, whose items are chosen by staring at them.</summary>
-    static void PlayUI(Transform player)
+    static void PlayUI(Transform head)
     {
         GameObject root = Obj("UI Root (Game)");
         UIMainGameManager ui = Add<UIMainGameManager>(root);
@@ -129,8 +130,9 @@ public static partial class SceneList
         Set(ui, "m_PaperDead", paperDead);
         Set(ui, "m_DeadTintObjects", new UIWidget[] { paperDead.GetComponentInChildren<UISprite>() });
 
-        // The Cardboard HUD, in front of the player; its items are chosen by staring.
-        GameObject hud = Obj("VRHUD", player);
+        // The Cardboard HUD rides the head (its LockView keeps the pitch, the yaw follows), so
+        // its items stand one above another and are chosen by staring up or down.
+        GameObject hud = Obj("VRHUD", head);
         Set(ui, "m_VRHUDContainer", hud);
         Set(ui, "m_VRHUDAnimator", Add<Animator>(hud));
         GameObject content = Obj("VRHUDContent", Obj("VRHUDLock", hud.transform).transform);
@@ -139,8 +141,8 @@ public static partial class SceneList
         GameObject vrPanel = Obj("VRPausePanel", content.transform);
         Set(ui, "m_PausePanelVR", vrPanel);
         List<SpriteLookTimer> timers = new List<SpriteLookTimer>();
-        foreach ((string name, string message, float x) in new[] { ("VRRestart", "RestartGame", -0.8f), ("VRExit", "ExitGame", 0f), ("VRClose", "CloseVRMenu", 0.8f) })
-            timers.Add(Gaze(name, vrPanel.transform, new Vector3(x, 0, 2f), new Vector3(0.5f, 0.5f, 0.1f), message));
+        foreach ((string name, string message, float y) in new[] { ("VRRestart", "RestartGame", 0.8f), ("VRExit", "ExitGame", 0f), ("VRClose", "CloseVRMenu", -0.8f) })
+            timers.Add(Gaze(name, vrPanel.transform, new Vector3(0, y, 2f), new Vector3(0.5f, 0.5f, 0.1f), message));
         Set(ui, "m_VRLookTimers", timers);
     }
 

@@ -1,7 +1,7 @@
 // The stand-in for NGUI's touch dispatch (what UICamera does on a phone) and for looking at the
 // screen: a tap on the active, on-screen object of a name (or the button of that caption) sends it OnPress and OnClick, runs its
 // button's onClick list and holds the button pressed for that frame; Show lists what is on
-// screen. UI lives in pixels around the screen's centre, so a panel slid away is off screen.
+// screen and what can be stared at. UI lives in pixels around the screen's centre, so a panel slid away is off screen.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -56,16 +56,20 @@ namespace UnityStandIn
             s_Pressed = null;
         }
 
-        /// <summary>The scene, the main camera's place and heading, then the labels, 3D texts,
-        /// pictures and buttons on screen.</summary>
+        /// <summary>The scene, the main camera's place and heading, then what can be chosen by
+        /// staring (active and in the main camera's view), the labels, 3D texts, pictures and
+        /// buttons on screen.</summary>
         public static List<string> Show()
         {
             List<string> lines = new List<string> { "scene " + Application.loadedLevel + " " + Application.loadedLevelName };
             Camera eye = Camera.main;
             if (eye != null)
                 lines.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "  camera {0} at {1} facing {2:F0} degrees", eye.name, eye.transform.position, eye.transform.eulerAngles.y));
+            int gaze = LayerMask.NameToLayer("LookTimerCollisionObjects");
             foreach (GameObject go in Engine.SceneObjects())
             {
+                if (eye != null && go.activeInHierarchy && go.layer == gaze && go.GetComponent<Collider>() != null && Visibility.InView(eye, go.transform.position))
+                    lines.Add("  gaze   " + go.name);
                 if (!go.activeInHierarchy || !OnScreen(go)) continue;
                 UILabel label = go.GetComponent<UILabel>();
                 bool caption = go.transform.parent != null && go.transform.parent.GetComponent<UIButton>() != null;

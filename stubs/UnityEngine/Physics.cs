@@ -248,12 +248,15 @@ namespace UnityStandIn
         {
             if (!r.enabled || !r.gameObject.activeInHierarchy) return false;
             foreach (Object o in Engine.FindAll(typeof(Camera)))
-            {
-                if (!(o is Camera cam) || !cam.enabled) continue;
-                Vector3 s = cam.WorldToScreenPoint(r.transform.position);
-                if (s.z > 0.01f && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height) return true;
-            }
+                if (o is Camera cam && cam.enabled && InView(cam, r.transform.position)) return true;
             return false;
+        }
+
+        /// <summary>In front of the camera and inside its field of view.</summary>
+        internal static bool InView(Camera cam, Vector3 p)
+        {
+            Vector3 s = cam.WorldToScreenPoint(p);
+            return s.z > 0.01f && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height;
         }
     }
 }
