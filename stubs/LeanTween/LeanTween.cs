@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeOutBounce }
+public enum LeanTweenType { linear, easeOutQuad, easeInQuad, easeInOutQuad, easeOutBounce }
 
 public class LTDescr
 {

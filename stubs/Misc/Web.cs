@@ -15,9 +15,7 @@ namespace UnityEngine
         const string GoogleApis = "https://www.googleapis.com";
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
-        public string url { get; }
         public string text { get; private set; } = string.Empty;
-        public string error { get; private set; }
         public bool isDone { get; private set; }
 
         /// <summary>Posts at once and waits for the answer; the game's frames are simulated,
@@ -26,7 +24,6 @@ namespace UnityEngine
         {
             string host = Environment.GetEnvironmentVariable("BLINK_GOOGLEAPIS");
             if (!string.IsNullOrEmpty(host) && url.StartsWith(GoogleApis)) url = host.TrimEnd('/') + url.Substring(GoogleApis.Length);
-            this.url = url;
             try
             {
                 HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
@@ -38,11 +35,10 @@ namespace UnityEngine
                 }
                 HttpResponseMessage response = s_Client.Send(request);
                 text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-                if (!response.IsSuccessStatusCode) error = ((int)response.StatusCode) + " " + response.ReasonPhrase;
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                error = e.Message;
+                // No answer: the text stays empty.
             }
             isDone = true;
         }

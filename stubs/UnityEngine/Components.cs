@@ -8,13 +8,12 @@ using UnityStandIn;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3 }
 
     public sealed class Camera : Behaviour
     {
         [SerializeField] Rect m_Rect = new Rect(0, 0, 1, 1);
         public float fieldOfView = 60f;
-        public bool orthographic;
         public float orthographicSize = 5f;
         public Color backgroundColor;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
@@ -39,28 +38,15 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             Vector3 v = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-            float nx, ny;
-            if (orthographic)
-            {
-                nx = v.x / (orthographicSize * Aspect);
-                ny = v.y / orthographicSize;
-            }
-            else
-            {
-                float d = Math.Abs(v.z) < 1e-6f ? 1e-6f : v.z;
-                nx = v.x / (d * TanHalfFov * Aspect);
-                ny = v.y / (d * TanHalfFov);
-            }
+            float d = Math.Abs(v.z) < 1e-6f ? 1e-6f : v.z;
+            float nx = v.x / (d * TanHalfFov * Aspect), ny = v.y / (d * TanHalfFov);
             return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, v.z);
         }
 
         public Ray ScreenPointToRay(Vector3 screen)
         {
             float nx = screen.x / Screen.width * 2f - 1f, ny = screen.y / Screen.height * 2f - 1f;
-            Quaternion rot = transform.rotation;
-            if (orthographic)
-                return new Ray(transform.position + rot * new Vector3(nx * orthographicSize * Aspect, ny * orthographicSize, 0), rot * Vector3.forward);
-            return new Ray(transform.position, rot * new Vector3(nx * TanHalfFov * Aspect, ny * TanHalfFov, 1f));
+            return new Ray(transform.position, transform.rotation * new Vector3(nx * TanHalfFov * Aspect, ny * TanHalfFov, 1f));
         }
     }
 
@@ -82,7 +68,7 @@ namespace UnityEngine
         internal Texture(string name) { this.name = name; }
     }
 
-    public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureWrapMode { Repeat }
 
     public class RenderTexture : Texture
     {
@@ -205,7 +191,6 @@ namespace UnityEngine
 
         public TextAsset(string text) { m_Text = text; }
 
-        public string text => m_Text;
         public override string ToString() => m_Text;
     }
 
@@ -239,7 +224,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { m_Name = State };
     }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Linear }
 
     public sealed class AudioClip : Object
     {
@@ -315,7 +300,6 @@ namespace UnityEngine
     public sealed class Rigidbody : Component
     {
         public bool freezeRotation;
-        public bool isKinematic;
     }
 
     public class Collision

@@ -7,9 +7,9 @@ using UnityStandIn;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Space = 32, A = 97, E = 101, O = 111, P = 112, R = 114, W = 119, Escape = 27 }
+    public enum KeyCode { Space = 32, A = 97, E = 101, O = 111, P = 112, R = 114, W = 119, Escape = 27 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {

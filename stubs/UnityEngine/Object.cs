@@ -133,7 +133,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => m_Transform.GetComponentsInChildren<T>();
         public T GetComponentInChildren<T>() => m_Transform.GetComponentInChildren<T>();
 
-        public void SendMessage(string methodName) => Messages.Send(this, methodName, null, false);
         public void SendMessage(string methodName, object value) => Messages.Send(this, methodName, value, true);
 
         public static GameObject FindGameObjectWithTag(string tag)
@@ -236,7 +235,6 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName) => Messages.Send(m_GameObject, methodName, null, false);
-        public void SendMessage(string methodName, object value) => Messages.Send(m_GameObject, methodName, value, true);
 
         public void SendMessageUpwards(string methodName)
         {

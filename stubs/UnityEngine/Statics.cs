@@ -151,10 +151,7 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 
-    public class AsyncOperation
-    {
-        public bool isDone => true;
-    }
+    public class AsyncOperation { }
 
     /// <summary>Key-value store kept in memory and written to PlayerPrefs.json under
     /// persistentDataPath on Save (and on Quit).</summary>

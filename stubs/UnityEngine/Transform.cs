@@ -83,7 +83,6 @@ namespace UnityEngine
 
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         /// <summary>Local to world, through the cached world pose (scales compose per axis, as
         /// long as no non-uniform scale sits above a rotation).</summary>
