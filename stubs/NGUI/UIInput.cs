@@ -1,7 +1,8 @@
 // The stand-in for NGUI's touch dispatch (what UICamera does on a phone) and for looking at the
 // screen: a tap on the active, on-screen object of a name (or the button of that caption) sends it OnPress and OnClick, runs its
 // button's onClick list and holds the button pressed for that frame; Show lists what is on
-// screen and what can be stared at. UI lives in pixels around the screen's centre, so a panel slid away is off screen.
+// screen and what can be stared at. UI lives in pixels around the screen's centre, so a panel
+// slid away is off screen.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -68,9 +69,10 @@ namespace UnityStandIn
             int gaze = LayerMask.NameToLayer("LookTimerCollisionObjects");
             foreach (GameObject go in Engine.SceneObjects())
             {
-                if (eye != null && go.activeInHierarchy && go.layer == gaze && go.GetComponent<Collider>() != null && Visibility.InView(eye, go.transform.position))
+                if (!go.activeInHierarchy) continue;
+                if (eye != null && go.layer == gaze && go.GetComponent<Collider>() != null && Visibility.InView(eye, go.transform.position))
                     lines.Add("  gaze   " + go.name);
-                if (!go.activeInHierarchy || !OnScreen(go)) continue;
+                if (!OnScreen(go)) continue;
                 UILabel label = go.GetComponent<UILabel>();
                 bool caption = go.transform.parent != null && go.transform.parent.GetComponent<UIButton>() != null;
                 if (label != null && label.enabled && label.text.Length > 0 && !caption) lines.Add("  label  " + go.name + ": " + label.text.Replace("\n", " / "));
