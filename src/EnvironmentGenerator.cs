@@ -134,11 +134,14 @@ public class EnvironmentGenerator : Singleton<EnvironmentGenerator> {
 
         for(i = 0; i < environmentItemsToLinkDependency.Count; ++i) {
             envItem = environmentItemsToLinkDependency[i];
-            // Assumes the dependency tile holds an item of that type; a missing one leaves
-            // connectedObject null.
+            // A dependency tile without an item of that type leaves connectedObject null, and the
+            // item stays unlinked.
             EnvironmentItem connectedObject = m_EnvironmentGrid.GetTileAt((int)environmentItemsInfoToLinkDependency[i].dependancyPosition.x, 
                                                                           (int)environmentItemsInfoToLinkDependency[i].dependancyPosition.y).
                                                                           GetItemOfType(environmentItemsInfoToLinkDependency[i].dependancyType);
+            if(connectedObject == null) {
+                continue;
+            }
 
             envItem.DependentChildEnvironmentItem = connectedObject;
             connectedObject.DependentParentEnvironmentItem = envItem;

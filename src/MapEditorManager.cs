@@ -415,6 +415,10 @@ public class MapEditorManager : Singleton<MapEditorManager>
             }
 
             MapItem child = m_MapGrid.GetTileAt((int)items[i].dependancyPosition.x, (int)items[i].dependancyPosition.y).GetItemOfType(items[i].dependancyType, true);
+            if (child == null)
+            {
+                continue;
+            }
             placed[i].DependentChildMapItem = child;
             child.DependentParentMapItem = placed[i];
 

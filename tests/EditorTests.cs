@@ -142,6 +142,14 @@ public class EditorTests
         Assert.Null(ItemAt(6, 6, Item.KEY));
         Assert.Equal(20, Game.Coins);
         Game.NoErrors();
+
+        // A saved door whose key's tile holds no key opens unlinked, and placing charges again.
+        Game.ToEditor(coins: 20, map: Play.Corridor("16,3,3,0,17,6,6"));
+        Assert.Null(ItemAt(3, 3, Item.DOOR_LOCKED).DependentChildMapItem);
+        Hold("Wall");
+        Game.TapTile(5, 5);
+        Assert.Equal(19, Game.Coins);
+        Game.NoErrors();
     }
 
     [Fact]

@@ -76,6 +76,12 @@ public class PlayTests
         Assert.Equal(2, graph.Tag(0, 5));
         Assert.Equal(2, graph.Tag(1, 7));
         Game.NoErrors();
+
+        // A door whose key's tile holds no key stays unlinked and the level still builds.
+        Play.Start(Play.Corridor("16,3,4,90,17,6,6"));
+        Assert.Null(Play.Item(3, 4, Env.DOOR_LOCKED).DependentChildEnvironmentItem);
+        Assert.Equal(7f, ((Pathfinding.GridGraph)AstarPath.active.graphs[0]).nodeSize);
+        Game.NoErrors();
     }
 
     [Fact]
