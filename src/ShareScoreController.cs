@@ -140,11 +140,12 @@ public class ShareScoreController : MonoBehaviour
 		
 		//use a 4KB buffer
 		byte[] buffer = new byte[4096];//create a buffer to decompress gzip into
-		// A single Read into 4096 bytes, so at most 4096 bytes of output are returned.
-		int bytes = d.Read(buffer, 0, buffer.Length);
-		string final = Encoding.UTF8.GetString(buffer);
-		// Cut to the bytes read so the unused zeroed tail of the buffer is dropped.
-		final = final.Substring(0,bytes);
+		// Reads 4096 bytes at a time until the stream ends, so longer maps come back whole.
+		MemoryStream output = new MemoryStream();
+		int bytes;
+		while((bytes = d.Read(buffer, 0, buffer.Length)) > 0)
+			output.Write(buffer, 0, bytes);
+		string final = Encoding.UTF8.GetString(output.ToArray());
 		return final;
 	}
 

@@ -102,5 +102,10 @@ public class ShopAndSharingTests
         Assert.Equal(2, Application.loadedLevel);
         Assert.NotNull(Play.Item(9, 7, EnvironmentEnums.eItemType.KEY));
         Game.NoErrors();
+
+        // A map longer than the 4096-byte read buffer comes back whole.
+        string big = "1,0,0|1,1,1|3,0,5,180,0,0,0#2,19,0,0,0,0,0#" + string.Concat(Enumerable.Range(20, 380).Select(t => "5," + t / 20 + "," + t % 20 + ",0,0,0,0#"));
+        Game.Run("key Escape", "wait 1", "link http://levels.game.example/?" + ShareScoreController.Base64Encode(big), "wait 1");
+        Assert.Equal(big, GM.MapDataString);
     }
 }
