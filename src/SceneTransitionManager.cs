@@ -113,14 +113,15 @@ public class SceneTransitionManager : Singleton<SceneTransitionManager>
 			{
 				m_LoadingCurtainTween.from = 0f;
 				m_LoadingCurtainTween.PlayForward();
-				yield return new WaitForSeconds(0.4f);
+				// Real time, like the curtain, so a load started while paused still goes on.
+				yield return new WaitForSecondsRealtime(0.4f);
 				m_LoadingText.SetActive(showText);
 			}
 		}
 
 		if(showText)
 		{
-			yield return new WaitForSeconds(0.04f);
+			yield return new WaitForSecondsRealtime(0.04f);
 		}
 
 		Resources.UnloadUnusedAssets();

@@ -268,6 +268,10 @@ public class PlayTests
         Assert.Equal(loads + 1, Game.Count("== scene 2"));
         Game.Run("tap Button_Pause", "tap Button_Exit", "wait 1");
         Assert.Equal(3, Application.loadedLevel);
+
+        Play.Enter(Play.Corridor());
+        Game.Run("tap Button_Pause", "key Escape", "wait 1");
+        Assert.Equal(3, Application.loadedLevel);
         Game.NoErrors();
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.MonoBehaviour: Invoke, InvokeRepeating and CancelInvoke by method name
-// on scaled time, and coroutines (yield null, WaitForSeconds, nested StartCoroutine, WWW),
-// StartCoroutine by name and StopAllCoroutines.
+// on scaled time, and coroutines (yield null, WaitForSeconds, WaitForSecondsRealtime on unscaled
+// time, nested StartCoroutine, WWW), StartCoroutine by name and StopAllCoroutines.
 using System.Collections;
 using UnityStandIn;
 
@@ -51,5 +51,12 @@ namespace UnityEngine
         internal readonly float m_Seconds;
 
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+    }
+
+    public sealed class WaitForSecondsRealtime
+    {
+        internal readonly float m_Seconds;
+
+        public WaitForSecondsRealtime(float seconds) { m_Seconds = seconds; }
     }
 }

@@ -83,6 +83,7 @@ namespace UnityStandIn
             if (!more) { c.m_Finished = true; return; }
             object current = c.m_Routine.Current;
             if (current is WaitForSeconds w) c.m_ResumeAt = Time.s_Time + w.m_Seconds;
+            else if (current is WaitForSecondsRealtime r) c.m_ResumeAt = Time.s_Unscaled + r.m_Seconds;
             else if (current is IEnumerator nested) c.m_Wait = StartCoroutine(c.m_Owner, nested);
             else c.m_Wait = current;
         }
@@ -91,6 +92,7 @@ namespace UnityStandIn
         {
             if (c.m_LastStepFrame >= Time.frameCount) return false;
             if (c.m_Routine.Current is WaitForSeconds) return Time.s_Time + 1e-6 >= c.m_ResumeAt;
+            if (c.m_Routine.Current is WaitForSecondsRealtime) return Time.s_Unscaled + 1e-6 >= c.m_ResumeAt;
             if (c.m_Wait is Coroutine inner) return inner.m_Finished;
             if (c.m_Wait is WWW www) return www.isDone;
             return true;
