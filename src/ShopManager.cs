@@ -30,7 +30,7 @@ public class ShopManager : MonoBehaviour
 
         storeEventListener = gameObject.AddComponent<StoreEventListener>();
 
-        string[] t = StoreData.ToString().Split(System.Environment.NewLine.ToCharArray());
+        string[] t = StoreData.ToString().Split(System.Environment.NewLine.ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
 
         ProductIds = new string[t.Length];
 

@@ -24,6 +24,11 @@ public class ShopAndSharingTests
         Assert.Equal("$2.99", Game.Named("CoinsPack02").transform.FindChild("PriceText").GetComponent<UILabel>().text);
         Assert.Equal("N/A", Game.Named("CoinsPack01").transform.FindChild("PriceText").GetComponent<UILabel>().text);
         Game.NoErrors();
+
+        // A store data file that ends with a newline reads the same products.
+        shop.StoreData = new TextAsset(shop.StoreData.ToString() + "\n");
+        shop.Start();
+        Assert.Equal(6, shop.ProductIds.Length);
     }
 
     [Fact]
