@@ -251,7 +251,7 @@ public class MenuButtonController : MonoBehaviour
 
     void TestChallengeMap(int i)
     {
-        this.GetComponent<UIButton>().isEnabled = (MainMenuContainer.ChallengeMaps.Length >= i - 1);
+        this.GetComponent<UIButton>().isEnabled = (MainMenuContainer.ChallengeMaps.Length > i);
     }
 
     void TestCreatedMap(int i)

@@ -49,6 +49,22 @@ public class MenuTests
         Assert.Equal("Challenge_3", GM.levelId);
         Assert.True(GM.CardboardMode);
         Game.NoErrors();
+
+        // With three challenge maps, only their three buttons take taps.
+        string[] all = MainMenuContainer.ChallengeMaps;
+        MainMenuContainer.ChallengeMaps = new[] { all[0], all[1], all[2] };
+        try
+        {
+            Game.ToMenu();
+            Game.Run("tap PlayButton", "wait 1", "tap ChallengeMaps", "wait 1");
+            Assert.True(Game.Enabled("ChallengeMap3"));
+            Assert.False(Game.Enabled("ChallengeMap4"));
+            Assert.False(Game.Enabled("ChallengeMap5"));
+        }
+        finally
+        {
+            MainMenuContainer.ChallengeMaps = all;
+        }
     }
 
     [Fact]
