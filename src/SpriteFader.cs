@@ -33,7 +33,8 @@ public class SpriteFader : MonoBehaviour
 
         sprites = new List<SpriteRenderer>();
         GetComponentsInChildren<SpriteRenderer>(sprites);
-        sprites.Add(GetComponent<SpriteRenderer>());
+        if (GetComponent<SpriteRenderer>() != null)
+            sprites.Add(GetComponent<SpriteRenderer>());
 
         textMeshes = new List<TextMesh>();
         GetComponentsInChildren<TextMesh>(textMeshes);
