@@ -228,8 +228,8 @@ public class EnvironmentGrid : MonoBehaviour
     }
 
     /// <summary>
-    /// Only game tiles are removed; border and ceiling objects stay. Destroy takes effect at the
-    /// end of the frame.
+    /// Game tiles, border tiles and ceiling items are all removed, so the next Draw starts clean.
+    /// Destroy takes effect at the end of the frame.
     /// </summary>
     public void Clear()
     {
@@ -241,6 +241,13 @@ public class EnvironmentGrid : MonoBehaviour
         }
 		
         m_EnvironmentTiles.Clear();
+
+        for (int i = m_BorderTiles.Count - 1; i >= 0; i--)
+            Object.Destroy(m_BorderTiles[i].gameObject);
+        m_BorderTiles.Clear();
+
+        foreach (Transform item in m_CeilingContainer)
+            Object.Destroy(item.gameObject);
     }
 
     /// <summary>
