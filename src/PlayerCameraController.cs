@@ -77,11 +77,12 @@ public class PlayerCameraController : MonoBehaviour
 			}
 			bool retVal = false;
 			Vector3 rot = Application.isEditor ? Cardboard.SDK.GetComponentInChildren<CardboardHead>().transform.eulerAngles : Cardboard.SDK.HeadRotation.eulerAngles;
-			// Compares the stored _lookDownRot against the threshold alongside the current head
-			// pitch; _lookDownRot is never written here and stays 0.
+			// True only on the frame the head pitch crosses the threshold: _lookDownRot holds the
+			// pitch of the last frame checked.
 			if(Mathf.DeltaAngle(_lookDownRot,0) > m_LookDownPauseThreshold && Mathf.DeltaAngle(rot.x,0) <= m_LookDownPauseThreshold ){
 				retVal = true;
 			}
+			_lookDownRot = rot.x;
 			return retVal;
 		}
 

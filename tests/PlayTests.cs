@@ -288,9 +288,10 @@ public class PlayTests
         Assert.Equal(new[] { "  gaze   VRRestart", "  gaze   VRExit", "  gaze   VRClose" },
                      UIInput.Show().Where(l => l.StartsWith("  gaze")));
         Assert.True(GM.isPaused);
-        Game.Run("head 0 0", "key O", "wait 2");
+        Game.Run("key O", "wait 3");
         Assert.False(ui.isMenuVROpen);
         Assert.False(Game.Named("VRHUD").activeSelf);
+        Game.Run("head 0 0");
 
         Game.Run("key P", "wait 2");
         Assert.True(ui.isMenuVROpen);
