@@ -301,6 +301,7 @@ public class UIEditorManager : Singleton<UIEditorManager>
     public void ExtendMapGrid20x20Selected()
     {
         SFX.I.Play2DFrom(SFX.I.EditorAccept, 1.0f);              
+        HideSettingsMenu();
         if (Singleton<CurrencyEditorManager>.Instance.AreThereEnoughCoinsFor((int)Singleton<MapEditorManager>.Instance.MapPrices.GetPriceFor(MapEnums.ePriceType.GRID_20x20)))   //COINS
         {
             Singleton<MapEditorManager>.Instance.ExtendMap( MapEnums.eGridSize.TWENTY );
@@ -311,7 +312,6 @@ public class UIEditorManager : Singleton<UIEditorManager>
                          "\n\nWould you like to buy some more coins?";
             Singleton<UIEditorManager>.Instance.ShowInfoPopup(msg, MapEnums.eMessageType.NOT_ENOUGH_COINS);
         }
-        HideSettingsMenu();
         Singleton<UIEditorManager>.Instance.SetActiveItem(MapEnums.eItemType.NONE);
     }
 
@@ -321,8 +321,8 @@ public class UIEditorManager : Singleton<UIEditorManager>
 	/// </summary>
 	public void NewMapGrid30x30Selected()
 	{
-        SFX.I.Play2DFrom(SFX.I.EditorAccept, 1.0f);   
         SFX.I.Play2DFrom(SFX.I.EditorAccept, 1.0f);
+        HideEditorMenu();
         if (Singleton<CurrencyEditorManager>.Instance.AreThereEnoughCoinsFor((int)Singleton<MapEditorManager>.Instance.MapPrices.GetPriceFor(MapEnums.ePriceType.GRID_30x30)))   //COINS
         {
             Singleton<MapEditorManager>.Instance.ClearMap( MapEnums.eGridSize.THIRTY );
@@ -333,13 +333,13 @@ public class UIEditorManager : Singleton<UIEditorManager>
                          "\n\nWould you like to buy some more coins?";
             Singleton<UIEditorManager>.Instance.ShowInfoPopup(msg, MapEnums.eMessageType.NOT_ENOUGH_COINS);
         }
-        HideEditorMenu();
         Singleton<UIEditorManager>.Instance.SetActiveItem(MapEnums.eItemType.NONE);
 	}
 
     public void ExtendMapGrid30x30Selected()
     {
         SFX.I.Play2DFrom(SFX.I.EditorAccept, 1.0f);              
+        HideSettingsMenu();
         if (Singleton<CurrencyEditorManager>.Instance.AreThereEnoughCoinsFor((int)Singleton<MapEditorManager>.Instance.MapPrices.GetPriceFor(MapEnums.ePriceType.GRID_30x30)))   //COINS
         {
             Singleton<MapEditorManager>.Instance.ExtendMap( MapEnums.eGridSize.THIRTY );
@@ -350,7 +350,6 @@ public class UIEditorManager : Singleton<UIEditorManager>
                          "\n\nWould you like to buy some more coins?";
             Singleton<UIEditorManager>.Instance.ShowInfoPopup(msg, MapEnums.eMessageType.NOT_ENOUGH_COINS);
         }
-        HideSettingsMenu();
         Singleton<UIEditorManager>.Instance.SetActiveItem(MapEnums.eItemType.NONE);
     }
 
@@ -385,6 +384,7 @@ public class UIEditorManager : Singleton<UIEditorManager>
         // The message type must be set before the popup opens, because the Yes and No handlers
         // switch on it.
         UIEditorManager.Instance.messageType = type;
+        CancelInvoke("inv_EnableEditorInteraction");
 		Singleton<MapEditorManager>.Instance.InteractionDisabled = true;
 		m_InfoPopup.Open(text);
 	}
@@ -535,6 +535,7 @@ public class UIEditorManager : Singleton<UIEditorManager>
     {
         InventoryPanel.Close();
         m_EditorMenu.Close();
+        CancelInvoke("inv_EnableEditorInteraction");
         Singleton<MapEditorManager>.Instance.InteractionDisabled = true;
         Singleton<MapEditorManager>.Instance.ResetSelections();
         m_MapSlots.Open();

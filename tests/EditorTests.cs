@@ -164,8 +164,9 @@ public class EditorTests
         Assert.NotNull(ItemAt(19, 0, Item.EXIT));
         Assert.NotNull(ItemAt(0, 19, Item.ENTRANCE));
 
-        Game.Run("tap Button_Menu", "wait 0.1", "tap Button_NewMap", "tap Button_New30", "wait 0.1");
+        Game.Run("tap Button_Menu", "wait 0.1", "tap Button_NewMap", "tap Button_New30", "wait 0.5");
         Assert.Contains("insufficient coins", Game.Info);
+        Assert.True(Game.Editor.InteractionDisabled);
         Game.Run("tap Button_No", "wait 0.3");
         Assert.Equal(MapEnums.eGridSize.TWENTY, Game.Editor.GetGridSize());
 
@@ -193,10 +194,11 @@ public class EditorTests
         Game.ToEditor(slot: 1);
         PlayerPrefs.SetString("mapData_slot_2", map);
 
-        Game.Run("tap Button_Menu", "wait 0.1", "tap Button_Load", "wait 0.1");
+        Game.Run("tap Button_Menu", "wait 0.1", "tap Button_Load", "wait 0.5");
         Assert.True(Game.Enabled("1"));
         Assert.True(Game.Enabled("2"));
         Assert.False(Game.Enabled("3"));
+        Assert.True(Game.Editor.InteractionDisabled);
         Game.Run("tap 2", "wait 0.3");
         Assert.Equal(2, GM.MapDataSlotIndex);
         Assert.NotNull(ItemAt(9, 7, Item.KEY));
