@@ -55,7 +55,7 @@ public class GameTimer
 		if (isPaused)
 		{
 			isPaused = false;
-			// Only a finished pause is subtracted from the elapsed time.
+			// The finished pause joins the total subtracted from the elapsed time.
 			pauseTotalTime += Time.time - pauseStartTime;
 		}
 	}
@@ -65,10 +65,10 @@ public class GameTimer
 	/// </summary>
 	public void UpdateTimer()
 	{
-		// Elapsed time changes only when this is called.
+		// Elapsed time changes only when this is called; a pause still going on counts too.
 		if (startTime != -1.0f)
 		{
-			elapsedTime = Time.time - startTime - pauseTotalTime;
+			elapsedTime = Time.time - startTime - pauseTotalTime - (isPaused ? Time.time - pauseStartTime : 0f);
 		}
 	}
     
