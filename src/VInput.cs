@@ -47,7 +47,7 @@ public class VInput
         {
             return false;
         }
-        return Input.GetKey(KeyCode.A) || MouseButtonUp;
+        return Input.GetKey(KeyCode.A) || MouseButton;
     }
 
     static public bool GetMouseButtonUp(int i)
@@ -56,7 +56,7 @@ public class VInput
         {
             return false;
         }
-        return Input.GetKeyUp(KeyCode.A) || MouseButton;
+        return Input.GetKeyUp(KeyCode.A) || MouseButtonUp;
     }
 
 
