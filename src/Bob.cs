@@ -38,6 +38,6 @@ public class Bob : MonoBehaviour
 
 	void OnDestroy()
 	{
-		target.position = startPos;
+		target.localPosition = startPos;
 	}
 }
