@@ -3,17 +3,17 @@ using UnityEngine;
 public class MainMenuPlayMode : MainMenuController
 {
     /// <summary>
-    /// These are declared without override, so calls through a MainMenuController reference, such
-    /// as ActiveMenu.HideMenu, still run the base tween.
+    /// These override the base tween, so calls through a MainMenuController reference, such as
+    /// ActiveMenu.HideMenu, move this panel at once.
     /// </summary>
-    public virtual void ShowMenu()
+    public override void ShowMenu()
     {
         backButton.Show(name);
         MainMenuController.ActiveMenu = this;
         transform.localPosition = StartPosition;
     }
 
-    public virtual void HideMenu()
+    public override void HideMenu()
     {
         transform.localPosition = EndPosition;
     }
