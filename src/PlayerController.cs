@@ -213,6 +213,11 @@ public class PlayerController : MonoBehaviour
             touchDuration = 0f;
         }
 
+        if (Input.GetMouseButton(0))
+        {
+            touchDuration += Time.unscaledDeltaTime;
+        }
+
         if (Input.GetMouseButtonUp(0))
         {
             touchDuration += Time.unscaledDeltaTime;
