@@ -60,6 +60,8 @@ public class EnvironmentSerialisation : MapSerialisation {
 		
 		string[] propertiesArray = mainArray[0].Split(',');
 		
+		m_EnvironmentItemsData.Clear();
+		
 		try {
 			
 			m_MapProperties.size = (MapEnums.eGridSize)(int.Parse(propertiesArray[0]));
@@ -78,8 +80,6 @@ public class EnvironmentSerialisation : MapSerialisation {
 			return;
 		}
 		
-		
-		m_EnvironmentItemsData.Clear();
 		
 		string[] environmentItemsArray = mainArray[2].Split('#');
 		for (int i = 0; i < environmentItemsArray.Length; i++) {

@@ -57,13 +57,12 @@ public class MapTextTests
         EnvironmentSerialisation.EnvironmentItemInformation first = level.GetEnvironmentItems()[0];
         Assert.Equal(EnvironmentEnums.eItemType.WATER, first.type);
         Assert.Equal(new Vector2(0, 1), first.position);
-        int count = level.GetEnvironmentItems().Count;
 
         game.hasJustWon = true;
         level.DeserialiseFromString("0,1");
 
         Assert.False(game.hasJustWon);
-        Assert.Equal(count, level.GetEnvironmentItems().Count);
+        Assert.Empty(level.GetEnvironmentItems());
     }
 
     [Fact]
