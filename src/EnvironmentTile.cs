@@ -89,6 +89,7 @@ public class EnvironmentTile : MonoBehaviour {
 		if (item == null) return;
 		
 		EnvironmentItems.Remove(item);
+		RemoveFloorIfNeeded();
 		
 		if (andDestroy) {
 			Destroy(item.gameObject);
