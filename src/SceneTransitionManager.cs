@@ -83,7 +83,7 @@ public class SceneTransitionManager : Singleton<SceneTransitionManager>
 		{
 			yield return new WaitForSeconds(0.05f);
 			m_LoadingText.SetActive(false);
-			m_LoadingCurtainTween.PlayForward();
+			m_LoadingCurtainTween.PlayReverse();
 			yield return new WaitForSeconds(0.3f);
 			m_LoadingCurtainTween.gameObject.SetActive(false);
 		}
