@@ -107,10 +107,10 @@ public class SpriteFader : MonoBehaviour
         }//If there are any text meshes to fade
 
 
-        // Only the first sprite's alpha decides. Since the lerp never reaches 0, the 0.01
-        // threshold is what ends a fade-out. Text fades faster (6 vs 4), so it is already fainter
-        // by then.
-        if (sprites[0].color.a <= .01f)
+        // Only the first sprite's alpha decides, and only while fading out. Since the lerp never
+        // reaches 0, the 0.01 threshold is what ends a fade-out. Text fades faster (6 vs 4), so it
+        // is already fainter by then.
+        if (!doFadeIn && sprites[0].color.a <= .01f)
         {
             for (int i = 0; i < sprites.Count; i++)
             {
