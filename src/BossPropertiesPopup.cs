@@ -83,9 +83,9 @@ public class BossPropertiesPopup : MonoBehaviour
 			{
 				if (m_StaminaBars[i].GetState() == AbilityBar.eAbilityBarState.DISABLED)
 				{
-					// Integer division runs before rounding, so bars 2 and 3 both ask for level 2
+					// With integer division, bars 2 and 3 both ask for level 2
 					// and bars 4 and 5 both ask for level 3.
-					ShowLevelUpMessage(Mathf.RoundToInt((i+2)/2));	
+					ShowLevelUpMessage((i+2)/2);	
 					return;
 				}
 				// Pressing bar i sets the level to i + 1, so the first bar brings the row back to
@@ -102,7 +102,7 @@ public class BossPropertiesPopup : MonoBehaviour
 			{
 				if (m_ObservationBars[i].GetState() == AbilityBar.eAbilityBarState.DISABLED)
 				{
-					ShowLevelUpMessage(Mathf.RoundToInt((i+2)/2));	
+					ShowLevelUpMessage((i+2)/2);	
 					return;
 				}
 				m_observationLevel = i + 1;
@@ -117,7 +117,7 @@ public class BossPropertiesPopup : MonoBehaviour
 			{
 				if (m_NoiseBars[i].GetState() == AbilityBar.eAbilityBarState.DISABLED)
 				{
-					ShowLevelUpMessage(Mathf.RoundToInt((i+2)/2));	
+					ShowLevelUpMessage((i+2)/2);	
 					return;
 				}
 				m_noiseLevel = i + 1;

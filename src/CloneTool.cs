@@ -8,7 +8,7 @@ public static class CloneTool
 	{
 		// Setting the parent keeps the world pose, so the local values are copied after it. The
 		// clone then sits under the new parent as the original sat under its own.
-		var copiedGO = (GameObject)GameObject.Instantiate(original.gameObject);
+		var copiedGO = GameObject.Instantiate(original.gameObject);
 		copiedGO.transform.parent = parent;
 		copiedGO.transform.localPosition = original.transform.localPosition;
 		copiedGO.transform.localScale = original.transform.localScale;

@@ -38,7 +38,7 @@ public class EnvironmentMaterialsList : MonoBehaviour {
 				
 				for (int k = 0; k < environmentMaterialsList[i].themes[j].materials.Count; k++) {
 					
-					Material mat = Instantiate(environmentMaterialsList[i].themes[j].materials[k]) as Material;
+					Material mat = Instantiate(environmentMaterialsList[i].themes[j].materials[k]);
 					useMaterials.Add(mat);
 				}
 				

@@ -176,7 +176,7 @@ public class GameManager : Singleton<GameManager>
 
 	public void ReloadScene()
 	{
-		PlayerController p = GameObject.FindObjectOfType<PlayerController>() as PlayerController;
+		PlayerController p = GameObject.FindObjectOfType<PlayerController>();
 		p.enabled = false;
 		Singleton<SceneTransitionManager>.Instance.LoadScene(Application.loadedLevel, true, false, true, 0f); 
 	}

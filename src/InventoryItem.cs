@@ -48,7 +48,7 @@ public class InventoryItem : MonoBehaviour
 	public void Select()
 	{
 		// The price is stored before the item is made active.
-		Singleton<UIEditorManager>.Instance.selectedItemPrice = (float)m_price;
+		Singleton<UIEditorManager>.Instance.selectedItemPrice = m_price;
 		Singleton<UIEditorManager>.Instance.SetActiveItem(m_type);
 		// Editor input is held back for 0.2s so this tap does not also act on the map.
 		Singleton<UIEditorManager>.Instance.EnableEditorInteractionAfter(0.2f);

@@ -190,9 +190,9 @@ public class MapSerialisation : MonoBehaviour
 
         if (andSaveToPlayerPrefs)
         {
-            Debug.Log("Save ::" + m_mapDataString.ToString());
+            Debug.Log("Save ::" + m_mapDataString);
             // The slot key uses MapDataSlotIndex, so the index must be set before saving.
-            PlayerPrefs.SetString("mapData_slot_" + Singleton<GameManager>.Instance.MapDataSlotIndex.ToString(), m_mapDataString.ToString());
+            PlayerPrefs.SetString("mapData_slot_" + Singleton<GameManager>.Instance.MapDataSlotIndex.ToString(), m_mapDataString);
             PlayerPrefs.Save();
         }
     }
