@@ -348,9 +348,7 @@ public class AIManager : Singleton<AIManager> {
         // The tile in front of the player overwrites the current-tile values read above.
         m_PlayerController_pc.GetGridIndsFaceDir(out envPlayerX, out envPlayerY);
 
-        EnvironmentTile envTile = null;
-
-        envTile = Singleton<EnvironmentGenerator>.Instance.GetTileAt(envPlayerX, envPlayerY);
+        EnvironmentTile envTile = Singleton<EnvironmentGenerator>.Instance.GetTileAt(envPlayerX, envPlayerY);
 
         // Falls back to a random walkable tile when the faced tile lies outside the grid.
         if(envTile == null) {

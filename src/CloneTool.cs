@@ -13,8 +13,7 @@ public static class CloneTool
 		copiedGO.transform.localPosition = original.transform.localPosition;
 		copiedGO.transform.localScale = original.transform.localScale;
 		copiedGO.transform.localRotation = original.transform.localRotation;
-		var copiedItem = copiedGO.GetComponent<T>();
-		return copiedItem;
+		return copiedGO.GetComponent<T>();
 	}
 
 	/// <summary>

@@ -42,7 +42,7 @@ public class EnvironmentItemProjectile : EnvironmentItemRotatable {
 	private void inv_FireProjectile() {
 		
 		// Fireballs are parented to the turret so ClearProjectiles can find them as its children.
-		EnvironmentItemProjectileSphere projectile = CloneTool.Clone<EnvironmentItemProjectileSphere>(m_Projectile_prefab, m_Turret.transform);
+		CloneTool.Clone(m_Projectile_prefab, m_Turret.transform);
 	}
 	
 	private void ClearProjectiles() {

@@ -38,8 +38,7 @@ public class EnvironmentMaterialsList : MonoBehaviour {
 				
 				for (int k = 0; k < environmentMaterialsList[i].themes[j].materials.Count; k++) {
 					
-					Material mat = Instantiate(environmentMaterialsList[i].themes[j].materials[k]);
-					useMaterials.Add(mat);
+					useMaterials.Add(Instantiate(environmentMaterialsList[i].themes[j].materials[k]));
 				}
 				
 				themeMaterials.Add(useMaterials);

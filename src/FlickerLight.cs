@@ -18,8 +18,7 @@ public class FlickerLight : MonoBehaviour
     {
         // Offsets are rebuilt from the start position each frame, so the light jitters but never
         // drifts.
-        Vector3 posa = new Vector3(pos.x + r(), pos.y + r(), pos.z + r());
-        transform.localPosition = posa;
+        transform.localPosition = new Vector3(pos.x + r(), pos.y + r(), pos.z + r());
     }
 
     /// <summary>

@@ -69,8 +69,7 @@ public class GameManager : Singleton<GameManager>
 	/// </summary>
 	void GetPlayerPrefs()
 	{
-		 int defValue = 1;
-		 int isFirstTime = PlayerPrefs.GetInt("isFirstTime",defValue);
+		 int isFirstTime = PlayerPrefs.GetInt("isFirstTime",1);
 		
 		if(clearPlayerData || isFirstTime == 1)
 		{

@@ -113,8 +113,7 @@ public class MapGrid : MonoBehaviour
         {
             for (int z = 0; z < m_Height; z++)
             {
-                MapTile mapTile;
-                mapTile = CloneTool.Clone(Singleton<MapEditorManager>.Instance.MapTile_prefab, m_TilesContainer);
+                MapTile mapTile = CloneTool.Clone(Singleton<MapEditorManager>.Instance.MapTile_prefab, m_TilesContainer);
                 mapTile.transform.position = tilePos;
                 mapTile.transform.rotation = Quaternion.identity;
                 mapTile.TileRef = new Vector2(x, z);

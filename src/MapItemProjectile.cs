@@ -52,7 +52,7 @@ public class MapItemProjectile : MapItemRotatable
     void inv_FireProjectile()
     {
         // Each projectile is parented to the turret, which is how ClearProjectiles finds it.
-        MapItemProjectileSphere projectile = CloneTool.Clone(m_Projectile_prefab, m_Turret.transform);
+        CloneTool.Clone(m_Projectile_prefab, m_Turret.transform);
     }
 
     private void ClearProjectiles()

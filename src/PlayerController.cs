@@ -793,8 +793,7 @@ public class PlayerController : MonoBehaviour
 		// pick the step-back direction.
 		m_PlayerCameraController.Init(0, rotation);
         
-        Vector3 pos = Vector3.zero;
-		pos = tile.transform.position;
+        Vector3 pos = tile.transform.position;
         pos.y += m_AvatarHeight + 0.5f;
         // Starts one TileScaler back from the tile and 0.5 higher. hasGameStarted false makes the
         // first move open the entrance.
@@ -822,8 +821,7 @@ public class PlayerController : MonoBehaviour
 			return;
 		}
 
-		Vector3 pos = Vector3.zero;
-		pos = tile.transform.position;
+		Vector3 pos = tile.transform.position;
 		pos.y += m_AvatarHeight;
 
 		transform.position = pos;

@@ -132,9 +132,8 @@ public class ShareScoreController : MonoBehaviour
 	/// </summary>
 	public static string Decode(string input)
 	{
-		string original = input;
 		//now turn our base64 into a gzip file in memory
-		byte[] gzipFile = Convert.FromBase64String(original);//convert from base64 to gzip
+		byte[] gzipFile = Convert.FromBase64String(input);//convert from base64 to gzip
 		MemoryStream memoryStream = new MemoryStream(gzipFile);
 		DeflateStream d = new DeflateStream(memoryStream, CompressionMode.Decompress);
 		
@@ -145,15 +144,12 @@ public class ShareScoreController : MonoBehaviour
 		int bytes;
 		while((bytes = d.Read(buffer, 0, buffer.Length)) > 0)
 			output.Write(buffer, 0, bytes);
-		string final = Encoding.UTF8.GetString(output.ToArray());
-		return final;
+		return Encoding.UTF8.GetString(output.ToArray());
 	}
 
 	public static string Base64Encode (string plainText) 
 	{
-		string original = plainText;//the "random" string we're going to encode
-		
-		byte[] jsonFile = Encoding.UTF8.GetBytes(original);//fill the jsonfile with the json
+		byte[] jsonFile = Encoding.UTF8.GetBytes(plainText);//fill the jsonfile with the json
 		MemoryStream memoryStream = new MemoryStream();
 		
 		// leaveOpen is true so closing the deflater flushes its final block while memoryStream
@@ -162,9 +158,7 @@ public class ShareScoreController : MonoBehaviour
 		d.Write(jsonFile,0,jsonFile.Length);
 		d.Close();
 		memoryStream.Position = 0;
-		string base64 = Convert.ToBase64String(memoryStream.ToArray());
-		
-		return base64;
+		return Convert.ToBase64String(memoryStream.ToArray());
 		
 	}
 

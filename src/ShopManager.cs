@@ -65,9 +65,7 @@ public class ShopManager : MonoBehaviour
 
     public void WatchAd()
     {
-        AdManager am = FindObjectOfType<AdManager>();
-
-        am.ShowAd();
+        FindObjectOfType<AdManager>().ShowAd();
     }
 
     public static int PurchasedBossLevel()

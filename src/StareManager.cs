@@ -31,13 +31,9 @@ public class StareManager : Singleton<StareManager> {
 
     private void Update() {
         // did we look at an interactive element that is collideable
-        RaycastHit hit;
-        int layerMask = 0;
-
-        layerMask = (1 << LayerMask.NameToLayer("LookTimerCollisionObjects"));
+        int layerMask = (1 << LayerMask.NameToLayer("LookTimerCollisionObjects"));
 
         RaycastHit hit_Inter;
-        hit_Inter = new RaycastHit();
 
         Ray ray = new Ray {
             direction = Cursor.transform.forward,
