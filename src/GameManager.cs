@@ -157,7 +157,7 @@ public class GameManager : Singleton<GameManager>
 		}
 		if(Input.GetKeyDown(KeyCode.E))
 		{
-			Singleton<SceneTransitionManager>.Instance.LoadScene(1, false, false); 
+			Singleton<SceneTransitionManager>.Instance.LoadScene((int)GS.eDesign, false, false); 
 		}
 	}
 
@@ -185,7 +185,7 @@ public class GameManager : Singleton<GameManager>
 		// A scene index past the build list falls back to scene 1 instead.
 		if(sceneToGoTo >= Application.levelCount)
 		{
-			Singleton<SceneTransitionManager>.Instance.LoadScene(1, false, false, true, 0f); 
+			Singleton<SceneTransitionManager>.Instance.LoadScene((int)GS.eDesign, false, false, true, 0f); 
 		}
 		else
 		{

@@ -22,7 +22,7 @@ public class MainMenuBackButtonController : MonoBehaviour
 
     public void Hide( )
     {
-        LeanTween.moveLocal(gameObject, EndPosition, 0.25f).setEase(LeanTweenType.easeInQuad);
+        LeanTween.moveLocal(gameObject, EndPosition, MainMenuController.MOVE_SPEED).setEase(LeanTweenType.easeInQuad);
 
     }
     
@@ -37,7 +37,7 @@ public class MainMenuBackButtonController : MonoBehaviour
         // Root and PlayModeSelection don't slide the button in.
         if (menuName != "MainMenuRoot" && menuName != "PlayModeSelection")
         {
-            LeanTween.moveLocal(gameObject, StartPosition, 0.25f).setEase(LeanTweenType.easeOutQuad);
+            LeanTween.moveLocal(gameObject, StartPosition, MainMenuController.MOVE_SPEED).setEase(LeanTweenType.easeOutQuad);
         }
         
 

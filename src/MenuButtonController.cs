@@ -72,7 +72,7 @@ public class MenuButtonController : MonoBehaviour
         InAction = true;
         HideCurrentMenu();
         // The delay equals MOVE_SPEED, so the next panel shows after the current one has slid out.
-        Invoke("DoAction", 0.25f);
+        Invoke("DoAction", MainMenuController.MOVE_SPEED);
     }
 
     void HideCurrentMenu()

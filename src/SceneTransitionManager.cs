@@ -45,7 +45,7 @@ public class SceneTransitionManager : Singleton<SceneTransitionManager>
 
 		// Scene 2 also fades all audio to silence over 0.25s; the fade back up runs when the int
 		// load finishes.
-		if(sceneId==2)
+		if(sceneId==(int)GS.ePlayVR)
 		{
 			LeanTween.value(gameObject, 1f, 0f, 0.25f).setOnUpdate((float val)=>{
 				AudioListener.volume = val;

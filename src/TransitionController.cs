@@ -54,16 +54,16 @@ public class TransitionController : MonoBehaviour {
 	/// 5 and a loss to 3.
 	/// </summary>
 	public static int CalculateExitScene() {
-		int SceneToLoad = 1;
+		int SceneToLoad = (int)GS.eDesign;
 		if (Singleton<GameManager>.Instance.hasJustWon && Singleton<GameManager>.Instance.inEditorMode) {
-			return 1;
+			return (int)GS.eDesign;
 		}
 		if (Singleton<GameManager>.Instance.hasJustWon && !Singleton<GameManager>.Instance.inEditorMode) {
 			ShareScoreController.HasIntent = false;
 			return 5;
 		}
 		if (!Singleton<GameManager>.Instance.hasJustWon && Singleton<GameManager>.Instance.inEditorMode) {
-			return 1;
+			return (int)GS.eDesign;
 		}
 		
 		if (!Singleton<GameManager>.Instance.hasJustWon && !Singleton<GameManager>.Instance.inEditorMode) {
