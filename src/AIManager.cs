@@ -40,9 +40,9 @@ public class AIManager : Singleton<AIManager> {
 
     public float mag1;
 
-    private float angle1;
+    private float bossViewAngle;
 
-    private float angle2;
+    private float playerViewAngle;
 
     private EnvironmentItemBoss m_Boss;
 
@@ -123,43 +123,43 @@ public class AIManager : Singleton<AIManager> {
     }
 
     private void UpdateTracking() {        
-        Vector3 Vtp1 = m_Boss.transform.position - m_PlayerController.position;
-        Vector3 Vp1 = m_Boss.transform.position;
-        Vector3 Vt1 = m_Boss.transform.forward;
+        Vector3 playerToBoss = m_Boss.transform.position - m_PlayerController.position;
+        Vector3 bossPos = m_Boss.transform.position;
+        Vector3 bossForward = m_Boss.transform.forward;
 
-        Vector3 Vp2 = m_PlayerController.position;
-        Vector3 Vp2_dir = m_PlayerController.forward;
+        Vector3 playerPos = m_PlayerController.position;
+        Vector3 playerForward = m_PlayerController.forward;
 
-        Vp1.y = Vp2.y = 1f;
+        bossPos.y = playerPos.y = 1f;
 
-        Vtp1.y = Vp2_dir.y = Vp2_dir.y = 0f;
+        playerToBoss.y = playerForward.y = playerForward.y = 0f;
 
-        mag1 = Vtp1.magnitude;
+        mag1 = playerToBoss.magnitude;
 
-        // Vtp1 points from player to boss, so 180 minus the angle is 0 when the boss faces the
-        // player directly.
-        angle1 = 180 - Vector3.Angle(Vtp1, Vt1);
-        // Near 0 when the player is looking away from the boss along that line, e.g. walking away.
-        angle2 = Vector3.Angle(Vtp1, Vp2_dir);
+        // playerToBoss points from player to boss, so 180 minus the angle is 0 when the boss faces
+        // the player directly.
+        bossViewAngle = 180 - Vector3.Angle(playerToBoss, bossForward);
+        // Near 0 when the player is looking towards the boss along that line.
+        playerViewAngle = Vector3.Angle(playerToBoss, playerForward);
 
-        Debug.DrawRay(Vp1, Vt1 * 10f, Color.red);
-        Debug.DrawRay(Vp2, Vp2_dir * 10f, Color.blue);
+        Debug.DrawRay(bossPos, bossForward * 10f, Color.red);
+        Debug.DrawRay(playerPos, playerForward * 10f, Color.blue);
 
         RaycastHit hit;
         // Starts one unit behind the boss so a wall touching its front is still detected.
-        IsBlocked = Physics.Raycast((Vp1 - Vt1), Vt1, out hit, 10, bossViewlayerMask);
+        IsBlocked = Physics.Raycast((bossPos - bossForward), bossForward, out hit, 10, bossViewlayerMask);
                 
         IsVisible = m_Boss.Object3D.GetComponentInChildren<Renderer>().isVisible;
 
         // Seeing allows twice the attack distance, e.g. 16 units with the default 8.
-        IsCanSeePlayer = angle1 >- 10f && angle1 < Singleton<GameBalancing>.Instance.MaxViewAngle && mag1 < Singleton<GameBalancing>.Instance.AttackDistance * 2;
+        IsCanSeePlayer = bossViewAngle >- 10f && bossViewAngle < Singleton<GameBalancing>.Instance.MaxViewAngle && mag1 < Singleton<GameBalancing>.Instance.AttackDistance * 2;
 
         m_PlayerController_pc.BossPosition = m_Boss.transform.position;
         // Attack needs both angles within MaxViewAngle, no blink, no block, within AttackDistance
         // and the boss actually rendered on screen.
-        CanAttack = angle1 > -10f && m_PlayerController_pc.IsDead == false && !IsBlocked && !blinkEffect.Blinking &&
-                   angle1 < Singleton<GameBalancing>.Instance.MaxViewAngle &&
-                   angle2 > -10f &&  angle2 < Singleton<GameBalancing>.Instance.MaxViewAngle && 
+        CanAttack = bossViewAngle > -10f && m_PlayerController_pc.IsDead == false && !IsBlocked && !blinkEffect.Blinking &&
+                   bossViewAngle < Singleton<GameBalancing>.Instance.MaxViewAngle &&
+                   playerViewAngle > -10f &&  playerViewAngle < Singleton<GameBalancing>.Instance.MaxViewAngle && 
                    mag1 < Singleton<GameBalancing>.Instance.AttackDistance && IsVisible;
         HasReachedTarget = m_Boss.GetAIPath().TargetReached;
     }
@@ -177,9 +177,9 @@ public class AIManager : Singleton<AIManager> {
 
         if(CanAttack || m_Boss.GetAIPath().TargetReached) {
             // lookAt player
-            Vector3 dir = m_PlayerController.position;
-            dir.y = 0;
-            Quaternion qTo = Quaternion.LookRotation(dir - m_Boss.transform.position);
+            Vector3 lookTarget = m_PlayerController.position;
+            lookTarget.y = 0;
+            Quaternion qTo = Quaternion.LookRotation(lookTarget - m_Boss.transform.position);
             m_Boss.transform.rotation = Quaternion.Slerp(m_Boss.transform.rotation, qTo, rotSpeed * Time.deltaTime);
         }
     }

@@ -20,8 +20,8 @@ public class AutoDeactivateAfter : MonoBehaviour {
 	
 	IEnumerator doDeactivate() {
 		// Real time is used, so the delay runs even when the time scale is zero.
-		float waitTime = Time.realtimeSinceStartup +time ;
-		while (Time.realtimeSinceStartup < waitTime) {
+		float deactivateAt = Time.realtimeSinceStartup +time ;
+		while (Time.realtimeSinceStartup < deactivateAt) {
 			yield return 0;
 		}
 		gameObject.SetActive(false);

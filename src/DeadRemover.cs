@@ -8,12 +8,12 @@ public class DeadRemover : MonoBehaviour {
     public bool RemoveWhenDead = true;
 
     private void OnEnable() {
-        PlayerController m_PlayerController = FindObjectOfType<PlayerController>();
+        PlayerController playerController = FindObjectOfType<PlayerController>();
 
         if(RemoveWhenDead) {
-            this.gameObject.SetActive(!m_PlayerController.IsDead);
+            this.gameObject.SetActive(!playerController.IsDead);
         } else {
-            this.gameObject.SetActive(m_PlayerController.IsDead);
+            this.gameObject.SetActive(playerController.IsDead);
         }
     }
 }

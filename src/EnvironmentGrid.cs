@@ -235,9 +235,9 @@ public class EnvironmentGrid : MonoBehaviour
     {
         for (int i = m_EnvironmentTiles.Count - 1; i >= 0; i--)
         {
-            EnvironmentTile g = m_EnvironmentTiles[i];
-			g.ClearItems (false);
-            Object.Destroy(g.gameObject); // clean up later
+            EnvironmentTile tile = m_EnvironmentTiles[i];
+			tile.ClearItems (false);
+            Object.Destroy(tile.gameObject); // clean up later
         }
 		
         m_EnvironmentTiles.Clear();

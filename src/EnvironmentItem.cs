@@ -56,7 +56,7 @@ public class EnvironmentItem : MonoBehaviour {
 		SecondaryObject3D.GetComponent<Renderer>().material.color = colour;
 	}
 	
-	public virtual void Activate(bool param) {
+	public virtual void Activate(bool isActive) {
 	}
 
 	public void PlayAnimation(string animationName) {

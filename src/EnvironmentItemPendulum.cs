@@ -61,11 +61,11 @@ public class EnvironmentItemPendulum : EnvironmentItemRotatable {
 		Invoke("inv_Activate", fallFrequency);
 	}
 
-	public override void Activate(bool param) {
+	public override void Activate(bool isActive) {
 		
-		isActivated = param;
+		isActivated = isActive;
 		
-		// Flips between 22 and -22 degrees on each call whatever param is, so every call reverses
+		// Flips between 22 and -22 degrees on each call whatever isActive is, so every call reverses
 		// the swing; it starts at 22 because z begins at 0.
 		rotationVector.z = (rotationVector.z == leftZRotation) ? rightZRotation : leftZRotation;
 		

@@ -76,9 +76,9 @@ public class EnvironmentItemSpikes : EnvironmentItem {
 		return isActivated;
 	}
 	
-	public override void Activate(bool param) {
+	public override void Activate(bool isActive) {
 		
-		isActivated = param;
+		isActivated = isActive;
 	}
 	
 	#endregion

@@ -4,13 +4,13 @@ public class FlickerLight : MonoBehaviour
 {
     public Color[] cols;
 
-    Vector3 pos;
+    Vector3 startPosition;
 
 
     // Use this for initialization
     void Start()
     {
-        pos = transform.localPosition;
+        startPosition = transform.localPosition;
     }
 
     // Update is called once per frame
@@ -18,13 +18,13 @@ public class FlickerLight : MonoBehaviour
     {
         // Offsets are rebuilt from the start position each frame, so the light jitters but never
         // drifts.
-        transform.localPosition = new Vector3(pos.x + r(), pos.y + r(), pos.z + r());
+        transform.localPosition = new Vector3(startPosition.x + RandomOffset(), startPosition.y + RandomOffset(), startPosition.z + RandomOffset());
     }
 
     /// <summary>
     /// Each call also picks a random colour, and of the three calls per frame the last one wins.
     /// </summary>
-    float r()
+    float RandomOffset()
     {
         GetComponent<Light>().color = cols[Random.Range(0, cols.Length)];
         return Random.Range(-0.05f, 0.05f);

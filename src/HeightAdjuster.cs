@@ -12,14 +12,14 @@ public class HeightAdjuster : MonoBehaviour {
         
         // Ceiling height in tile units, e.g. 5 / 3 = 1.67, used both as the y scale and the
         // vertical texture repeat.
-        float k = Singleton<EnvironmentGenerator>.Instance.CeilingHeight / Singleton<EnvironmentGenerator>.Instance.TileSize;
+        float heightInTiles = Singleton<EnvironmentGenerator>.Instance.CeilingHeight / Singleton<EnvironmentGenerator>.Instance.TileSize;
 
-        Vector3 s = m_objectToAdjustHeight.transform.localScale;
-        s.y = k;
-        m_objectToAdjustHeight.transform.localScale = s;
+        Vector3 scale = m_objectToAdjustHeight.transform.localScale;
+        scale.y = heightInTiles;
+        m_objectToAdjustHeight.transform.localScale = scale;
 
         // Changing sharedMaterial affects every renderer using this material, not only this
         // object.
-        m_objectToAdjustMaterial.GetComponent<Renderer>().sharedMaterial.mainTextureScale = new Vector2(1f, k);
+        m_objectToAdjustMaterial.GetComponent<Renderer>().sharedMaterial.mainTextureScale = new Vector2(1f, heightInTiles);
     }
 }

@@ -71,9 +71,9 @@ public class Highlighter : MonoBehaviour
 		}
 	}
 	
-	public void Highlight(bool param)
+	public void Highlight(bool highlight)
 	{
-		if (param)
+		if (highlight)
 		{
 			// Stops a second call from restarting an animation that is already running.
 			if (doAnimate) return;

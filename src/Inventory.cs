@@ -50,9 +50,9 @@ public class Inventory : MonoBehaviour
 				continue;
 			}
 
-			InventoryItem ii = CloneTool.Clone<InventoryItem> (m_InventoryItem_prefab, m_ItemsTable.transform);
-			ii.Setup(type);
-			InventoryItems.Add(ii);
+			InventoryItem item = CloneTool.Clone<InventoryItem> (m_InventoryItem_prefab, m_ItemsTable.transform);
+			item.Setup(type);
+			InventoryItems.Add(item);
 		}
 
 		

@@ -19,11 +19,11 @@ public class LightLevelButtonController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float cardBoardValue = PlayerPrefs.GetFloat("LightLevel", 0f);
+        float lightLevel = PlayerPrefs.GetFloat("LightLevel", 0f);
 
-        if (cardBoardValue != lastValue)
+        if (lightLevel != lastValue)
         {
-            lastValue = cardBoardValue;
+            lastValue = lightLevel;
             // The button for the current light level is greyed out. Polling every frame picks up
             // changes made by sibling buttons.
             GetComponent<UIButton>().isEnabled = (lastValue == value) ? false : true;

@@ -53,12 +53,12 @@ public class MainMenuBackButtonController : MonoBehaviour
         
          // Pops the current menu, then the one before it as the target. If nothing is left, the
          // target is MainMenuRoot. Calling this on an empty stack throws.
-         string newLevel = NavigationStack.Pop();
+         string menuName = NavigationStack.Pop();
 
          if (NavigationStack.Count < 1)
-             newLevel = "MainMenuRoot";
+             menuName = "MainMenuRoot";
          else 
-             newLevel = NavigationStack.Pop();
-        MainMenuController.ShowMenu(newLevel);
+             menuName = NavigationStack.Pop();
+        MainMenuController.ShowMenu(menuName);
     }
 }

@@ -185,9 +185,9 @@ public class MapGrid : MonoBehaviour
         return m_MapTiles[ (x * (m_Width - 1)) + y + x ];
     }
 
-    public void HighlightAvailableTiles(bool param, MapTile selectedTile = null, MapEnums.eItemType itemType = MapEnums.eItemType.NONE)
+    public void HighlightAvailableTiles(bool highlight, MapTile selectedTile = null, MapEnums.eItemType itemType = MapEnums.eItemType.NONE)
     {
-        if (param)
+        if (highlight)
         {
             for (int i = 0; i < m_MapTiles.Count; ++i)
             {

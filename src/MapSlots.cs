@@ -27,14 +27,14 @@ public class MapSlots : MonoBehaviour
         // Each call adds a new set of clones under the table and leaves any earlier ones in place.
         MapSlotItems = new List<MapSlotItem>();
 
-        MapSlotItem ms;
+        MapSlotItem slotItem;
         // Slots are numbered from 1 to MapDataSlotsNumber, which is the number shown and used as
         // the PlayerPrefs key.
-        for (int t = 1; t <= Singleton<GameManager>.Instance.MapDataSlotsNumber; t++)
+        for (int index = 1; index <= Singleton<GameManager>.Instance.MapDataSlotsNumber; index++)
         {
-            ms = m_MapSlotItem_prefab.Clone(m_ItemsTable.transform);
-            ms.Setup(t);
-            MapSlotItems.Add(ms);
+            slotItem = m_MapSlotItem_prefab.Clone(m_ItemsTable.transform);
+            slotItem.Setup(index);
+            MapSlotItems.Add(slotItem);
         }
     }
 

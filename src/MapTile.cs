@@ -597,9 +597,9 @@ public class MapTile : MonoBehaviour
         Singleton<UIEditorManager>.Instance.UpdateButtonsVisibility(false, false, false);
     }
 
-    public void HighlightFloor(bool param)
+    public void HighlightFloor(bool highlight)
     {
-        m_FloorHighlighter.Highlight(param);
+        m_FloorHighlighter.Highlight(highlight);
     }
 
     public void UpdateCollider()

@@ -2,17 +2,17 @@ using UnityEngine;
 
 public class MonitorAds : MonoBehaviour
 {
-    AdManager adManger;
+    AdManager adManager;
     UIButton button;
 
     void Start()
     {
-        adManger = FindObjectOfType<AdManager>();
+        adManager = FindObjectOfType<AdManager>();
         button = GetComponent<UIButton>();
     }
 
     void Update ()
     {
-        button.isEnabled = adManger.HasAdAvailable();
+        button.isEnabled = adManager.HasAdAvailable();
     }
 }

@@ -207,7 +207,7 @@ public class PlayerController : MonoBehaviour
     private bool CheckIfBlinkActivated_Editor()
     {
         bool activated = false;
-        // Mouse version of the touch double tap, sharing touchDuration and _doubleTapTimeDelta.
+        // Mouse version of the touch double tap, sharing touchDuration and _lastTapTime.
         if (Input.GetMouseButtonDown(0))
         {
             touchDuration = 0f;
@@ -223,11 +223,11 @@ public class PlayerController : MonoBehaviour
             touchDuration += Time.unscaledDeltaTime;
             if (touchDuration < 0.2f)
             {
-                if (Time.unscaledTime < _doubleTapTimeDelta + 0.3f)
+                if (Time.unscaledTime < _lastTapTime + 0.3f)
                 {
                     activated = true;
                 }
-                _doubleTapTimeDelta = Time.unscaledTime;
+                _lastTapTime = Time.unscaledTime;
             }
         }
 
@@ -235,7 +235,7 @@ public class PlayerController : MonoBehaviour
     }
 
     private float touchDuration;
-    private float _doubleTapTimeDelta;
+    private float _lastTapTime;
     /// <summary>
     /// Double tap: two touches each held under 0.2 s, the second ending within 0.3 s of the first.
     /// The timestamp updates on every short tap, so a third quick tap fires again.
@@ -251,12 +251,12 @@ public class PlayerController : MonoBehaviour
             {
                 if (touchDuration < 0.2f)
                 {
-                    if (Time.unscaledTime < _doubleTapTimeDelta + 0.3f)
+                    if (Time.unscaledTime < _lastTapTime + 0.3f)
                     {
                         activated = true;
                     }
 
-                    _doubleTapTimeDelta = Time.unscaledTime;
+                    _lastTapTime = Time.unscaledTime;
                 }
             }
         }

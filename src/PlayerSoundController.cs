@@ -11,7 +11,7 @@ public class PlayerSoundController : MonoBehaviour
     [Range(0, 1)]
     public float scared;
 
-    float nextTime;
+    float lastBreathTime;
     float currNextTime;
 
     float minNextTime = 0.1f;
@@ -56,7 +56,7 @@ public class PlayerSoundController : MonoBehaviour
 
         if (Breath.isPlaying) return;
         // Measured from the start of the last breath, and only once it has finished playing.
-        if (Time.time < nextTime + currNextTime) return;
+        if (Time.time < lastBreathTime + currNextTime) return;
 
         if (scared > 0.8)
         {
@@ -74,6 +74,6 @@ public class PlayerSoundController : MonoBehaviour
         {
             SFX.I.Play3DFrom(SFX.I.BreathNormal, Breath, vol);
         }
-        nextTime = Time.time;
+        lastBreathTime = Time.time;
     }
 }

@@ -140,11 +140,11 @@ public class ShareScoreController : MonoBehaviour
 		//use a 4KB buffer
 		byte[] buffer = new byte[4096];//create a buffer to decompress gzip into
 		// Reads 4096 bytes at a time until the stream ends, so longer maps come back whole.
-		MemoryStream output = new MemoryStream();
+		MemoryStream decompressed = new MemoryStream();
 		int bytes;
 		while((bytes = d.Read(buffer, 0, buffer.Length)) > 0)
-			output.Write(buffer, 0, bytes);
-		return Encoding.UTF8.GetString(output.ToArray());
+			decompressed.Write(buffer, 0, bytes);
+		return Encoding.UTF8.GetString(decompressed.ToArray());
 	}
 
 	public static string Base64Encode (string plainText) 

@@ -28,11 +28,11 @@ public class ShopItem : MonoBehaviour
             return;
         }
 
-        ProductData e = shopManager.Products[id];
+        ProductData product = shopManager.Products[id];
 
-        if(priceLabel.text != e.Cost)
+        if(priceLabel.text != product.Cost)
         {
-            priceLabel.text = e.Cost;
+            priceLabel.text = product.Cost;
         }
     }
 }

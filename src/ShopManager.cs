@@ -30,25 +30,25 @@ public class ShopManager : MonoBehaviour
 
         storeEventListener = gameObject.AddComponent<StoreEventListener>();
 
-        string[] t = StoreData.ToString().Split(System.Environment.NewLine.ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
+        string[] lines = StoreData.ToString().Split(System.Environment.NewLine.ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
 
-        ProductIds = new string[t.Length];
+        ProductIds = new string[lines.Length];
 
         int i = 0;
 
-        foreach (string a in t)
+        foreach (string line in lines)
         {
-            string[] s = a.Split(',');
+            string[] fields = line.Split(',');
 
-            ProductData d = new ProductData();
-            d.ProductName = s[0];
-            d.ProductId = s[1];
-            d.Cost = "N/A";
-            d.NumCoins = int.Parse(s[2]);
+            ProductData product = new ProductData();
+            product.ProductName = fields[0];
+            product.ProductId = fields[1];
+            product.Cost = "N/A";
+            product.NumCoins = int.Parse(fields[2]);
 
-            Products[d.ProductId] = d;
+            Products[product.ProductId] = product;
 
-            ProductIds[i++] = d.ProductId;
+            ProductIds[i++] = product.ProductId;
         }
         storeEventListener.Init();
     }

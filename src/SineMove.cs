@@ -14,7 +14,7 @@ public class SineMove : MonoBehaviour
 
 	void Update()
 	{
-		Vector3 tempTransform = this.transform.position;
+		Vector3 position = this.transform.position;
 
 		// Time.time minus deltaTime is the time the previous frame started.
 		float time = Time.time - Time.deltaTime;
@@ -24,17 +24,17 @@ public class SineMove : MonoBehaviour
         
 			// The offset adds to the current position every frame, not a fixed base, so motion
 			// accumulates; timeScale zero stops it.
-			tempTransform.x += (this.amplitude_x * Mathf.Sin(2 * Mathf.PI * this.frequency_x * time + this.delay_x) *Time.timeScale);
+			position.x += (this.amplitude_x * Mathf.Sin(2 * Mathf.PI * this.frequency_x * time + this.delay_x) *Time.timeScale);
         }
         if( this.amplitude_y != 0 && this.frequency_y != 0 )
 		{
-			tempTransform.y += (this.amplitude_y * Mathf.Sin(2 * Mathf.PI * this.frequency_y * time + this.delay_y) *Time.timeScale);
+			position.y += (this.amplitude_y * Mathf.Sin(2 * Mathf.PI * this.frequency_y * time + this.delay_y) *Time.timeScale);
         }
         if( this.amplitude_z != 0 && this.frequency_z != 0 )
 		{ 
-			tempTransform.z += (this.amplitude_z * Mathf.Sin(2 * Mathf.PI * this.frequency_z * time + this.delay_z) *Time.timeScale);
+			position.z += (this.amplitude_z * Mathf.Sin(2 * Mathf.PI * this.frequency_z * time + this.delay_z) *Time.timeScale);
         }
 		
-        this.transform.position = tempTransform;
+        this.transform.position = position;
     }
 }

@@ -11,16 +11,16 @@ public class SpriteFader : MonoBehaviour
     public bool StartFadedIn = false;
 
     List<SpriteRenderer> sprites = null;
-    Color[] colours_opache;
+    Color[] colours_opaque;
     Color[] colours_transparent;
 
     List<TextMesh> textMeshes = null;
-    Color[] textMeshes_opache;
+    Color[] textMeshes_opaque;
     Color[] textMeshes_transparent;
 
 
     TextMesh textMesh = null;
-    Color textMesh_opache;
+    Color textMesh_opaque;
     Color textMesh_transparent;
 
     bool doFadeIn = false;
@@ -41,17 +41,17 @@ public class SpriteFader : MonoBehaviour
 
         // The opaque targets are the authored colours, so a sprite set to partial alpha fades back
         // to that alpha, not to 1.
-        colours_opache = new Color[sprites.Count];
+        colours_opaque = new Color[sprites.Count];
         colours_transparent = new Color[sprites.Count];
 
         for (int i = 0; i < sprites.Count; i++)
         {
-            colours_opache[i] = sprites[i].color;
+            colours_opaque[i] = sprites[i].color;
         }
 
-        for (int i = 0; i < colours_opache.Length; i++)
+        for (int i = 0; i < colours_opaque.Length; i++)
         {
-            colours_transparent[i] = new Color(colours_opache[i].r, colours_opache[i].g, colours_opache[i].b, 0);
+            colours_transparent[i] = new Color(colours_opaque[i].r, colours_opaque[i].g, colours_opaque[i].b, 0);
         }
 
 
@@ -62,18 +62,18 @@ public class SpriteFader : MonoBehaviour
             sprites[i].gameObject.SetActive(false);
         }
 
-        textMeshes_opache = new Color[textMeshes.Count];
+        textMeshes_opaque = new Color[textMeshes.Count];
         textMeshes_transparent = new Color[textMeshes.Count];
 
 
         for (int i = 0; i < textMeshes.Count; i++)
         {
-            textMeshes_opache[i] = textMeshes[i].color;
+            textMeshes_opaque[i] = textMeshes[i].color;
         }
 
-        for (int i = 0; i < textMeshes_opache.Length; i++)
+        for (int i = 0; i < textMeshes_opaque.Length; i++)
         {
-            textMeshes_transparent[i] = new Color(textMeshes_opache[i].r, textMeshes_opache[i].g, textMeshes_opache[i].b, 0);
+            textMeshes_transparent[i] = new Color(textMeshes_opaque[i].r, textMeshes_opaque[i].g, textMeshes_opaque[i].b, 0);
         }
 
         for (int i = 0; i < textMeshes.Count; i++)
@@ -98,12 +98,12 @@ public class SpriteFader : MonoBehaviour
         {
             // Each frame closes 4*deltaTime of the remaining gap. At 60 fps that is about 6.7%, so
             // alpha only approaches the target and never lands on it exactly.
-            sprites[i].color = Color.Lerp(sprites[i].color, doFadeIn ? colours_opache[i] : colours_transparent[i], Time.deltaTime * 4);
+            sprites[i].color = Color.Lerp(sprites[i].color, doFadeIn ? colours_opaque[i] : colours_transparent[i], Time.deltaTime * 4);
         }
 
         for (int i = 0; i < textMeshes.Count; i++)
         {
-            textMeshes[i].color = Color.Lerp(textMeshes[i].color, doFadeIn ? textMeshes_opache[i] : textMeshes_transparent[i], Time.deltaTime * 6);
+            textMeshes[i].color = Color.Lerp(textMeshes[i].color, doFadeIn ? textMeshes_opaque[i] : textMeshes_transparent[i], Time.deltaTime * 6);
         }//If there are any text meshes to fade
 
 

@@ -27,21 +27,21 @@ public class SpriteLookTimer : MonoBehaviour
         SetActive(false);
         SetEnabled(true);
     }
-    public void SetEnabled(bool param)
+    public void SetEnabled(bool isEnabled)
     {
-        _enabled = param;
+        _enabled = isEnabled;
     }
-    public void SetActive(bool param)
+    public void SetActive(bool isActive)
     {
         // A disabled or completed timer can't be activated. Any deactivation resets progress.
         if (_enabled == false || _completed == true)
         {
-            param = false;
+            isActive = false;
         }
         
-        _active = param;
+        _active = isActive;
 
-        if (param == false)
+        if (isActive == false)
         {
             _progress = 0f;
         }

@@ -12,7 +12,7 @@ public class TextMeshFader : MonoBehaviour
     [HideInInspector]
     public TextMesh textMesh = null;
 
-    Color textMesh_opache;
+    Color textMesh_opaque;
     Color textMesh_transparent;
 
     bool doFadeIn = false;
@@ -31,7 +31,7 @@ public class TextMeshFader : MonoBehaviour
         {
 
             // Forces the opaque alpha to 1, whatever alpha the text was authored with.
-            textMesh_opache = new Color(textMesh.color.r, textMesh.color.g, textMesh.color.b, 1);
+            textMesh_opaque = new Color(textMesh.color.r, textMesh.color.g, textMesh.color.b, 1);
 
 
 
@@ -56,7 +56,7 @@ public class TextMeshFader : MonoBehaviour
         
         if (textMesh != null) //If there are any text meshes to fade
         {
-            textMesh.color = Color.Lerp(textMesh.color, doFadeIn ? textMesh_opache : textMesh_transparent, Time.deltaTime * 4);
+            textMesh.color = Color.Lerp(textMesh.color, doFadeIn ? textMesh_opaque : textMesh_transparent, Time.deltaTime * 4);
         }
         
 

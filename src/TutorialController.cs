@@ -11,10 +11,10 @@ public class TutorialController : MonoBehaviour {
     public Texture[] Share;
 
     Texture[] currentSet;
-    int id;
+    int page;
     UITexture texture;
     bool canPress;
-    float speed = 0.5f;
+    float fadeDuration = 0.5f;
     Color col = Color.white;
     /// <summary>
     /// The name must be "HowToPlay", "Editor" or "Sharing", and any other name does nothing. This
@@ -50,40 +50,40 @@ public class TutorialController : MonoBehaviour {
     void Begin(Texture[] set)
     {
         currentSet = set;
-        id = 0;
+        page = 0;
         showNext();
     }
 
     void showNext()
     {
         // Once every page has been shown, or when the set is empty, the current scene reloads.
-        if (id >= currentSet.Length)
+        if (page >= currentSet.Length)
         {
             Singleton<SceneTransitionManager>.Instance.LoadScene(Application.loadedLevel,false,false);
             return;
         }
-        // The picture fades to black over speed seconds and is swapped at its darkest point.
-        LeanTween.value(gameObject, 1f, 0f, speed).setOnUpdate((float val) =>
+        // The picture fades to black over fadeDuration seconds and is swapped at its darkest point.
+        LeanTween.value(gameObject, 1f, 0f, fadeDuration).setOnUpdate((float val) =>
         {
             col.r = col.g = col.b = val;
             texture.color = col;
         }).setEase(LeanTweenType.easeOutQuad).setOnComplete(SwitchTexture);
 
-        // After a delay of speed, the picture fades back in over 1 second, then presses are
+        // After a delay of fadeDuration, the picture fades back in over 1 second, then presses are
         // allowed again.
         LeanTween.value(gameObject, 0f, 1f, 1f).setOnUpdate((float val) =>
         {
             col.r = col.g = col.b = val;
             texture.color = col;
-        }).setEase(LeanTweenType.easeOutQuad).setOnComplete(SwitchTexture).setDelay(speed).setOnComplete(ReadyNext);
+        }).setEase(LeanTweenType.easeOutQuad).setOnComplete(SwitchTexture).setDelay(fadeDuration).setOnComplete(ReadyNext);
         
     }
 
     void SwitchTexture()
     {
-        texture.mainTexture = currentSet[id];
+        texture.mainTexture = currentSet[page];
         // With 3 pages, the fourth press reloads the scene.
-        id++;
+        page++;
     }
 
     void ReadyNext()

@@ -137,9 +137,9 @@ public class UIEditorManager : Singleton<UIEditorManager>
         MessageLabel.text = (type == MapEnums.eItemType.NONE) ? "Select an item" : Singleton<MapEditorManager>.Instance.MapItems.GetItemFor(type).Description;
     }
 
-    public void EnableClearButton(bool param)
+    public void EnableClearButton(bool isEnabled)
     {
-        ClearButton.isEnabled = param;
+        ClearButton.isEnabled = isEnabled;
     }
 
     /// <summary>

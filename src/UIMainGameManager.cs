@@ -31,7 +31,7 @@ public class UIMainGameManager : Singleton<UIMainGameManager> {
 	private UIWidget[] m_DeadTintObjects;
 	Color ClearColour = Color.white;
 	public bool isMenuVROpen;
-	private bool _colset;
+	private bool _clearColourSet;
 	private bool _isAnimating;
 	// Use this for initialization
 	void Awake () {
@@ -69,7 +69,7 @@ public class UIMainGameManager : Singleton<UIMainGameManager> {
 		// Alpha is forced to 0 so the UI render texture keeps a transparent background.
 		m_camera.backgroundColor = new Color(clearColour.r, clearColour.g, clearColour.b, 0);
 		// Marks a colour as set so SetRenderTexture does not overwrite it with white.
-		_colset = true;
+		_clearColourSet = true;
 	}
 	
 	public void SetRenderTexture(){
@@ -77,13 +77,13 @@ public class UIMainGameManager : Singleton<UIMainGameManager> {
 		// mouse; in Cardboard it renders into a texture instead.
 		if(!GameManager.Instance.CardboardMode){
 			m_camera.clearFlags = CameraClearFlags.Depth;	
-			UICamera uic = m_camera.GetComponent<UICamera>();
-			uic.useTouch = true;
-			uic.useMouse = true;
+			UICamera uiCamera = m_camera.GetComponent<UICamera>();
+			uiCamera.useTouch = true;
+			uiCamera.useMouse = true;
 			m_UIButtons.SetActive(true);
 		}else{
 			m_camera.clearFlags = CameraClearFlags.SolidColor;
-			if(!_colset){
+			if(!_clearColourSet){
 				m_camera.backgroundColor = new Color(ClearColour.r, ClearColour.g, ClearColour.b, 0);
 			}
 			m_camera.targetTexture = m_UIRenderTexture;

@@ -35,7 +35,7 @@ public class Utils : MonoBehaviour
     /// Returns first * 60 + second, e.g. "02:30" gives 150. Needs a colon and two int parts, or
     /// int.Parse throws.
     /// </summary>
-    public static float FormattedTimeToMilliseconds(string fTime = "00:00")
+    public static float FormattedTimeToSeconds(string fTime = "00:00")
     {
         return int.Parse(fTime.Split(':')[0]) * 60 + int.Parse(fTime.Split(':')[1]);
     }
@@ -79,14 +79,14 @@ public class Utils : MonoBehaviour
     /// <summary>
     /// Only exactly 1 maps to true; 2 or -1 give false.
     /// </summary>
-    public static bool IntToBool(int param)
+    public static bool IntToBool(int value)
     {
-        return param == 1;
+        return value == 1;
     }
 
-    public static int BoolToInt(bool param)
+    public static int BoolToInt(bool value)
     {
-        return param ? 1 : 0;
+        return value ? 1 : 0;
     }
 
 

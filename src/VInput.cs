@@ -30,29 +30,29 @@ public class VInput
     static public bool MouseButtonUp = false;
     static public bool MouseButton = false;
 
-    static public bool GetMouseButtonDown(int i)
+    static public bool GetMouseButtonDown(int button)
     {
         // Only button 0 is emulated, and key A also counts as that button. The flags are never
         // cleared here.
-        if (i != 0)
+        if (button != 0)
         {
             return false;
         }
         return Input.GetKeyDown(KeyCode.A) || MouseButtonDown;
     }
 
-    static public bool GetMouseButton(int i)
+    static public bool GetMouseButton(int button)
     {
-        if (i != 0)
+        if (button != 0)
         {
             return false;
         }
         return Input.GetKey(KeyCode.A) || MouseButton;
     }
 
-    static public bool GetMouseButtonUp(int i)
+    static public bool GetMouseButtonUp(int button)
     {
-        if (i != 0)
+        if (button != 0)
         {
             return false;
         }
