@@ -132,7 +132,7 @@ public class AIManager : Singleton<AIManager> {
 
         bossPos.y = playerPos.y = 1f;
 
-        playerToBoss.y = playerForward.y = playerForward.y = 0f;
+        playerToBoss.y = playerForward.y = 0f;
 
         mag1 = playerToBoss.magnitude;
 

@@ -192,7 +192,6 @@ public class LookTimerCollisionItem : MonoBehaviour {
 
         // Set for every type, silent ones included, so completion is still detected once.
         _isPlayingSFX = true;
-        _isPlayingSFX = true;
         _timeComplete = Time.time + LookTimer.ActivateTime;
     }
 
