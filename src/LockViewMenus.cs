@@ -15,7 +15,6 @@ public class LockViewMenus : MonoBehaviour {
         }
 
         Vector3 Euler = Cardboard.SDK.HeadRotation.eulerAngles;
-        Vector3 p = transform.localPosition;
 
         Quaternion AdjRot = Quaternion.Euler(Euler);
 

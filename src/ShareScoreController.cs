@@ -27,13 +27,13 @@ public class ShareScoreController : MonoBehaviour
 	public static bool HasIntent = false;
 
 	//this loads the incoming json from the web, so we can play the map that's being shared
-	public void IncomingLinkIOS(string s)
+	public void IncomingLinkIOS(string link)
 	{
 		Analytics.CustomEvent("IncomingIOS", null);
-		Debug.Log("INCOMING!!!"+s);
+		Debug.Log("INCOMING!!!"+link);
 		HasIntent = true;
 		// Only the part after the first '?' is read; a link with no '?' throws.
-		RawData = s.Split('?')[1];
+		RawData = link.Split('?')[1];
 		IntentData = Decode(RawData);//decode from base64, check for testing only
 		Singleton<GameManager>.Instance.MapDataString = IntentData;
 		// The level id is the MD5 of the map text, so equal maps shared twice get the same id.
@@ -43,10 +43,10 @@ public class ShareScoreController : MonoBehaviour
 		Singleton<SceneTransitionManager>.Instance.LoadScene(3, false);
 	}
 
-	public void IncomingLinkAndroid(string s)
+	public void IncomingLinkAndroid(string link)
 	{
 		Analytics.CustomEvent("IncomingAndroid", null);
-		Debug.Log("INCOMING!!!"+s);
+		Debug.Log("INCOMING!!!"+link);
 		// Android links can come in during play, so pause and editor mode are cleared before the
 		// load.
 		if(Singleton<GameManager>.Instance.isPaused)
@@ -56,7 +56,7 @@ public class ShareScoreController : MonoBehaviour
 		Singleton<GameManager>.Instance.inEditorMode = false;
 
 		HasIntent = true; 
-		RawData = s.Split('?')[1];
+		RawData = link.Split('?')[1];
 		IntentData = Decode(RawData);//decode from base64, check for testing only
 		Singleton<GameManager>.Instance.MapDataString = IntentData;
 		Singleton<GameManager>.Instance.levelId = Utils.CalculateMD5Hash(IntentData);
@@ -94,13 +94,9 @@ public class ShareScoreController : MonoBehaviour
 		ShareWith(data);
 	}
 
-	public void ShareWith(string str)
+	public void ShareWith(string mapData)
 	{
 		//output a bullshit image file
-		float screenWidth = Screen.width;
-		float screenHeight = Screen.height;
-		float aspectRatio = (screenWidth / screenHeight);
-		
 		// The file is 1048576 bytes (1 MB) of zeros written to persistent storage.
 		byte[] fileDataBS = new byte[1048576];//create 1mb of shit
 		path = Application.persistentDataPath + "/MyImage3.png";//create a shit png in the persistent storage
@@ -111,7 +107,7 @@ public class ShareScoreController : MonoBehaviour
 		
 		shareMessage = "Check Out my Deadly Maze in Blink Escape: ";
 		string longURL = "http://levels.game.example/?";
-		longURL += Base64Encode(str);
+		longURL += Base64Encode(mapData);
 		Debug.Log(longURL);
 		
 		// Share runs only once the short link comes back, 0.1s after it arrives.
